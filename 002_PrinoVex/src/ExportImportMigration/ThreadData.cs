@@ -1,0 +1,28 @@
+using System.Collections;
+using PrinoVex.ImportMigration;
+
+namespace PrinoVex.ExportImportMigration
+{
+	/// <summary>
+	/// Work item for one import worker: the archive paths to import and the target mailbox name.
+	/// </summary>
+	internal class ThreadData
+	{
+        public ArrayList strPstPath ;
+		public string strMailboxName;
+		/// <summary>
+		/// Not set by the constructor, so it stays 0 unless the caller assigns it after
+		/// construction.
+		/// </summary>
+		public int ThreadIndex;
+		
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public ThreadData(ArrayList p_strPstPath, string p_strMailboxName)
+		{
+			// The list is stored by reference, so changes made to it by the caller are also seen
+			// by the worker.
+			strPstPath     = p_strPstPath;
+			strMailboxName = p_strMailboxName;
+		}
+	}//end of the ThreadData
+}
