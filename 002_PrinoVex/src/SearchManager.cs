@@ -362,8 +362,8 @@ namespace PrinoVex
                             }
                             string strfilename = Path.GetFileName(curObj["Name"].ToString());
                             // WMI's Name property already holds the full path on the remote
-                            // machine. GetFullPath only normalises it locally.
-                            string strfilepath = Path.GetFullPath(curObj["Name"].ToString());
+                            // machine, so it is used as it is.
+                            string strfilepath = curObj["Name"].ToString();
                             FileDetails objFileDetails = new FileDetails(strfilename, strfilepath,siFileSize);
                             objHostSearchResult.fileList.Add(objFileDetails);
                         }

@@ -334,6 +334,8 @@ namespace PrinoVex.ExportImportMigration
             this.Name = "ImportToMailBoxUsrCntrl";
             this.Size = new System.Drawing.Size(839, 484);
             this.Load += new System.EventHandler(this.ImportToMailBoxUsrCntrl_Load);
+            this.DragDrop += new System.Windows.Forms.DragEventHandler(this.ImportToMailBoxUsrCntrl_DragDrop);
+            this.DragEnter += new System.Windows.Forms.DragEventHandler(this.ImportToMailBoxUsrCntrl_DragEnter);
             ((System.ComponentModel.ISupportInitialize)(this.dgViewForPSTColl)).EndInit();
             this.pnlImportToExchSteps.ResumeLayout(false);
             this.topPanel.ResumeLayout(false);

@@ -10,7 +10,6 @@ using PrinoVex.ImportMigration;
 using System.Security.Cryptography;
 using System.IO;
 
-using UIControls;
 using PrinoVex.Gadgets;
 
 namespace PrinoVex.ExportImportMigration
@@ -30,6 +29,7 @@ namespace PrinoVex.ExportImportMigration
         private Button btnNext;
         private Button btnPrevious;
         private Button btnCancel;
+        private Button btnShare;
         public Hashtable m_hstblSharedel;
         private string m_username;
         private string m_domainname;
@@ -100,6 +100,7 @@ namespace PrinoVex.ExportImportMigration
             this.Column3 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Column4 = new System.Windows.Forms.DataGridViewImageColumn();
             this.btnCancel = new System.Windows.Forms.Button();
+            this.btnShare = new System.Windows.Forms.Button();
             this.panel2.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
             this.SuspendLayout();
@@ -108,6 +109,7 @@ namespace PrinoVex.ExportImportMigration
             // 
             this.panel2.BackgroundImage = global::PrinoVex.ImportMigration.Properties.Resources.back3;
             this.panel2.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+            this.panel2.Controls.Add(this.btnShare);
             this.panel2.Controls.Add(this.btnCancel);
             this.panel2.Controls.Add(this.btnPrevious);
             this.panel2.Controls.Add(this.btnNext);
@@ -129,6 +131,18 @@ namespace PrinoVex.ExportImportMigration
             this.btnPrevious.UseVisualStyleBackColor = true;
             this.btnPrevious.Visible = false;
             this.btnPrevious.Click += new System.EventHandler(this.btnBack_Click);
+            // 
+            // btnShare
+            // 
+            this.btnShare.Font = new System.Drawing.Font("Verdana", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btnShare.ForeColor = System.Drawing.Color.MidnightBlue;
+            this.btnShare.Location = new System.Drawing.Point(147, 10);
+            this.btnShare.Name = "btnShare";
+            this.btnShare.Size = new System.Drawing.Size(115, 28);
+            this.btnShare.TabIndex = 7;
+            this.btnShare.Text = "Share";
+            this.btnShare.UseVisualStyleBackColor = true;
+            this.btnShare.Click += new System.EventHandler(this.btnShare_Click_1);
             // 
             // btnNext
             // 
