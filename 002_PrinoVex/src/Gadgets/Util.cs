@@ -24,16 +24,16 @@ namespace PrinoVex.Gadgets
             {
                 using (Form frmAlert = new Form())
                 {
-                    Label lblMessage = new Label();
+                    Label lblAlertMessage = new Label();
                     PictureBox picIcon = new PictureBox();
                     SysButton btnOk = new SysButton();
                     picIcon.Image = objIcon.ToBitmap();
                     picIcon.Location = new Point(15, 20);
                     picIcon.Size = new Size(32, 32);
-                    lblMessage.Name = "lblMessage";
-                    lblMessage.Text = p_strMessage;
-                    lblMessage.Location = new Point(60, 20);
-                    lblMessage.Size = new Size(330, 70);
+                    lblAlertMessage.Name = "lblAlertMessage";
+                    lblAlertMessage.Text = p_strMessage;
+                    lblAlertMessage.Location = new Point(60, 20);
+                    lblAlertMessage.Size = new Size(330, 70);
                     btnOk.Text = "OK";
                     btnOk.DialogResult = DialogResult.OK;
                     btnOk.Location = new Point(165, 100);
@@ -47,7 +47,7 @@ namespace PrinoVex.Gadgets
                     frmAlert.ShowInTaskbar = false;
                     frmAlert.StartPosition = FormStartPosition.CenterScreen;
                     frmAlert.AcceptButton = btnOk;
-                    frmAlert.Controls.AddRange(new Control[] { picIcon, lblMessage, btnOk });
+                    frmAlert.Controls.AddRange(new Control[] { picIcon, lblAlertMessage, btnOk });
                     frmAlert.ShowDialog();
                 }
             }
