@@ -91,6 +91,8 @@ objectClass: computer
     {
         internal readonly List<string> Messages = new List<string>();
         internal readonly Queue<string> FilesToPick = new Queue<string>();
+        /// <summary>The completed rows of the last status report closed, cells joined by "|".</summary>
+        internal volatile string[] ReportRows;
         private readonly HashSet<Form> m_handled = new HashSet<Form>();
         private readonly Dictionary<Form, DateTime> m_answered = new Dictionary<Form, DateTime>();
         private readonly Thread m_thread;
@@ -118,6 +120,17 @@ objectClass: computer
                 {
                     if (m_handled.Contains(form) || !form.IsHandleCreated || !form.Visible)
                         continue;
+                    StatusReport report = form as StatusReport;
+                    if (report != null)
+                    {
+                        // The report is closed with OK once the import has ended.
+                        if (report.btnOk.Enabled)
+                        {
+                            m_handled.Add(form);
+                            form.BeginInvoke(new MethodInvoker(() => CloseReport(report)));
+                        }
+                        continue;
+                    }
                     Control label = Find(form, c => c.Name == "lblAlertMessage");
                     if (label != null)
                     {
@@ -136,6 +149,13 @@ objectClass: computer
                 }
                 Thread.Sleep(100);
             }
+        }
+
+        private void CloseReport(StatusReport report)
+        {
+            ReportRows = report.grdvwComplete.Rows.Cast<DataGridViewRow>()
+                .Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => Convert.ToString(c.Value)))).ToArray();
+            Ui.Click(report, "btnOk_Click");
         }
 
         private static void Answer(Form dialog, string path)

@@ -36,6 +36,9 @@ namespace PrinoVex.ExportImportMigration
         {
             InitializeComponent();
             flag_StatusReport = p_iStatusFlag;
+            // The import threads report through Invoke as soon as they start, which may be before
+            // ShowDialog shows the form, so its window is made now.
+            CreateHandle();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
