@@ -461,19 +461,15 @@ namespace PrinoVex.ExportImportMigration
                                     string strhost = dataGridView1.Rows[k].Cells[1].Value.ToString();
                                     if (strhost == hostName && k == _index)
                                     {
-                                        netApi32.CreateShare(hostName, localPath, shdlname, "Share for accessing pst files", false, true);
-
-                                        // From here on localPath stays in "C$" form, so
-                                        // CreateShare for any later host receives the converted
-                                        // path.
-                                        localPath = localPath.Replace(":", "$");
+                                        // One share per host, made for its first denied row.
+                                        if (!m_hstblSharedel.Contains(strhost))
+                                            netApi32.CreateShare(hostName, localPath, shdlname, "Share for accessing pst files", false, true);
 
                                         string _str_newpath = dataGridView1.Rows[k].Cells[2].Value.ToString();
 
-                                        // shdlname grows with each matched row. Only the first
-                                        // shared row of a host uses the plain share name.
-                                        shdlname = shdlname + @"$\";
-                                        _str_newpath = _str_newpath.Replace(localPath, shdlname);
+                                        // The searched folder, "C$\Mail\" in the row's path, is reached
+                                        // through the hidden share "<name>$".
+                                        _str_newpath = _str_newpath.Replace(localPath.Replace(":", "$"), shdlname + @"$\");
                                         // The path already starts with "\\". One more backslash is
                                         // added after the replacement, matching the original
                                         // output format.
@@ -484,7 +480,7 @@ namespace PrinoVex.ExportImportMigration
                                         // Records one share per host, which the caller can use for
                                         // later deletion.
                                         if (!m_hstblSharedel.Contains(strhost))
-                                            m_hstblSharedel.Add(strhost, shdlname);
+                                            m_hstblSharedel.Add(strhost, shdlname + @"$\");
                                        
 
                                     }
