@@ -24,9 +24,9 @@ namespace PrinoVex.ImportMigration
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void tmrCheckDone_Tick(object sender, EventArgs e)
         {
+            // The timer keeps running: Mono's modal loop ends on the message after Close.
             if (ObjectHolder.obj_isCopyDone)
             {
-                tmrCheckDone.Stop();
                 Close();
             }
         }

@@ -77,6 +77,8 @@ namespace PrinoVex.Tests
             Ui.Click(screen, "btnSearch_Click");
             driver.Join();
             Assert.Null(failure);
+            // The "please wait" dialog has closed on its own thread.
+            Ui.WaitFor(() => !Application.OpenForms.OfType<Processing>().Any());
             return page;
         }
 

@@ -102,6 +102,7 @@ namespace PrinoVex.ExportImportMigration
                 try
                 {
                     ObjectHolder.obj_ProcessingTextMsg = MessageClass.strProcessing;
+                    ObjectHolder.obj_isCopyDone = false;
                     Thread thrd = new Thread(new ThreadStart(showProcess));
                     thrd.Name = "ShowProcessing";
                     thrd.Start();
@@ -542,7 +543,6 @@ namespace PrinoVex.ExportImportMigration
         {
             try
             {
-                ObjectHolder.obj_isCopyDone = false;
                 Processing prcs = new Processing();
                 prcs.ShowDialog();
             }

@@ -109,7 +109,8 @@ namespace PrinoVex.ExportImportMigration
             {
                 dgvwReport.Columns.Add("col" + strHeader.Replace(" ", ""), strHeader);
             }
-            dgvwReport.Columns[0].Width = 230;
+            dgvwReport.Columns[0].FillWeight = 250;
+            dgvwReport.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             dgvwReport.AllowUserToAddRows = false;
             dgvwReport.AllowUserToDeleteRows = false;
             dgvwReport.ReadOnly = true;

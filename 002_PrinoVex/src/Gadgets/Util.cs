@@ -11,13 +11,21 @@ namespace PrinoVex.Gadgets
 
     /// <summary>
     /// The program's alerts: a modal window with a title, a message, an icon and an OK button.
-    /// It is also called from worker threads, where it runs its own modal loop.
+    /// It is also called from worker threads.
     /// </summary>
     public class Util
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public static void ShowAlert(string p_strCompanyName, string p_strTitle, string p_strMessage, Choice p_eChoice, IconType p_eIcon)
         {
+            // From a worker thread the alert is shown by the window's own thread, which pumps
+            // messages for its modal dialogs; the worker waits until it is closed.
+            Form frmOwner = Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null;
+            if (frmOwner != null && frmOwner.InvokeRequired)
+            {
+                frmOwner.Invoke(new MethodInvoker(() => ShowAlert(p_strCompanyName, p_strTitle, p_strMessage, p_eChoice, p_eIcon)));
+                return;
+            }
             Icon objIcon = p_eIcon == IconType.error ? SystemIcons.Error
                 : p_eIcon == IconType.Stop ? SystemIcons.Hand : SystemIcons.Warning;
             try
