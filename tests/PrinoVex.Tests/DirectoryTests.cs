@@ -83,6 +83,26 @@ namespace PrinoVex.Tests
         }
 
         [Fact]
+        public void CreateUser_IsRefusedInTheDemo_AndTheDirectoryStaysAsItWas()
+        {
+            using (new Sandbox())
+            {
+                MainForm mainForm;
+                ImportToMailBoxUsrCntrl screen = Ui.OpenImportScreen(out mainForm);
+                using (mainForm)
+                using (AlertWatcher watcher = new AlertWatcher())
+                {
+                    Ui.Call(screen, "addPstFileInDataGridView", Archive);
+                    Ui.EnterMailbox(screen, 0, "jnew");
+                    Ui.Click(screen, "btnCreateUser_Click");
+                    Ui.WaitFor(() => watcher.Snapshot().Length == 1);
+                    Assert.Equal("Please purchase full version to import the MS Outlook PST file(s) to Exchange mailbox(s).", watcher.Snapshot()[0]);
+                    Assert.Equal(Sandbox.Directory, File.ReadAllText(Sandbox.DirectoryFile));
+                }
+            }
+        }
+
+        [Fact]
         public void CreateActiveDirUser_AddsTheMailboxUserToTheDirectory_OnlyWhenNotThere()
         {
             using (new Sandbox())
