@@ -42,18 +42,25 @@ namespace PrinoVex.Tests
         }
 
         [Fact]
-        public void Remove_TakesTheSelectedRowOut_AndDisablesItselfWhenTheGridIsEmpty()
+        public void Remove_TakesTheSelectedRowOut_DisablesItselfWhenTheGridIsEmpty_AndTheDemoTakesAFileAgain()
         {
             MainForm mainForm;
             ImportToMailBoxUsrCntrl screen = Ui.OpenImportScreen(out mainForm);
             using (mainForm)
+            using (AlertWatcher watcher = new AlertWatcher())
             {
                 DataGridView grid = Ui.Grid(screen);
-                Ui.Call(screen, "addPstFileInDataGridView", Archive);
+                watcher.FilesToPick.Enqueue(Archive);
+                Ui.Click(screen, "btnAddPST_Click");
                 grid.Rows[0].Selected = true;
                 Ui.Click(screen, "btnRemove_Click");
                 Assert.Equal(0, grid.Rows.Count);
                 Assert.False(Ui.Field<Button>(screen, "btnRemove").Enabled);
+
+                watcher.FilesToPick.Enqueue(Locked);
+                Ui.Click(screen, "btnAddPST_Click");
+                Assert.Equal(Locked, grid[0, 0].Value);
+                Assert.Empty(watcher.Snapshot());
             }
         }
 

@@ -765,10 +765,11 @@ namespace PrinoVex.ExportImportMigration
                 foreach (DataGridViewRow dgvwRow in dgViewForPSTColl.Rows)
                 {
                     // A row removed during this loop shifts the collection; MultiSelect is false
-                    // on this grid, so at most one row is selected.
+                    // on this grid, so at most one row is selected and the loop ends there.
                     if (dgvwRow.Selected)
                     {
                         dgViewForPSTColl.Rows.Remove(dgvwRow);
+                        break;
                     }
                 }
                 Application.DoEvents();
