@@ -292,7 +292,6 @@ namespace System.DirectoryServices
             if (p_objValues != null) InnerList.AddRange(p_objValues);
         }
 
-        public object this[int index] { get { return InnerList[index]; } }
     }
 
     public class ResultPropertyCollection
@@ -343,12 +342,9 @@ namespace System.DirectoryServices
         {
             m_objRoot = searchRoot;
             Filter = filter;
-            SearchScope = scope;
         }
 
         public string Filter { get; set; }
-
-        public SearchScope SearchScope { get; set; }
 
         public SearchResult FindOne()
         {
@@ -356,7 +352,7 @@ namespace System.DirectoryServices
             return objResults.Count > 0 ? objResults[0] : null;
         }
 
-        /// <summary>Entries below the search root (the top entry when there is none) that pass Filter.</summary>
+        /// <summary>Entries in the subtree of the search root (the top entry when there is none) that pass Filter.</summary>
         public SearchResultCollection FindAll()
         {
             LdifEntry objRoot = (m_objRoot ?? new DirectoryEntry("LDAP://")).Entry;
@@ -364,10 +360,7 @@ namespace System.DirectoryServices
             List<SearchResult> listResults = new List<SearchResult>();
             foreach (LdifEntry objEntry in objRoot.m_objDirectory.m_listEntries)
             {
-                bool bInScope = SearchScope == SearchScope.Base ? objEntry == objRoot
-                    : SearchScope == SearchScope.OneLevel ? objEntry.IsChildOf(objRoot.m_strDN)
-                    : objEntry.IsUnder(objRoot.m_strDN);
-                if (bInScope && objFilter.Matches(objEntry.Properties))
+                if (objEntry.IsUnder(objRoot.m_strDN) && objFilter.Matches(objEntry.Properties))
                     listResults.Add(new SearchResult(objEntry));
             }
             return new SearchResultCollection(listResults);

@@ -253,12 +253,6 @@ namespace Redemption
         {
             RDOFolder objDest = (RDOFolder)DestinationFolder;
             XElement objCopy = new XElement(m_objElement);
-            if (m_objParent == null)
-            {
-                objCopy.Name = "folder";
-                objCopy.RemoveAttributes();
-                objCopy.Add(new XAttribute("name", Name), new XAttribute("type", "mail"));
-            }
             objDest.m_objElement.Add(objCopy);
             objDest.m_objStore.Save();
             return new RDOFolder2(objDest.m_objStore, objCopy, objDest);

@@ -211,11 +211,6 @@ objectClass: computer
             return (T)target.GetType().GetField(name, All).GetValue(target);
         }
 
-        internal static void SetField(object target, string name, object value)
-        {
-            target.GetType().GetField(name, All).SetValue(target, value);
-        }
-
         /// <summary>Pumps this thread's messages until the condition holds; fails after the timeout.</summary>
         internal static void WaitFor(Func<bool> condition, int milliseconds = 15000)
         {
