@@ -65,22 +65,23 @@ namespace PrinoVex.Tests
         }
 
         [Fact]
-        public void DroppingAPst_OnTheScreen_AddsIt_AndRefusesARepeat()
+        public void DroppingAPst_OnTheList_AddsIt_AndRefusesARepeat()
         {
             MainForm mainForm;
             ImportToMailBoxUsrCntrl screen = Ui.OpenImportScreen(out mainForm);
             using (mainForm)
             using (AlertWatcher watcher = new AlertWatcher())
             {
-                Assert.True(screen.AllowDrop);
+                DataGridView grid = Ui.Grid(screen);
+                Assert.True(grid.AllowDrop);
                 DataObject data = new DataObject(DataFormats.FileDrop, new[] { Archive });
                 DragEventArgs enter = new DragEventArgs(data, 0, 10, 10, DragDropEffects.All, DragDropEffects.None);
-                Ui.Call(screen, "OnDragEnter", enter);
+                Ui.Call(grid, "OnDragEnter", enter);
                 Assert.Equal(DragDropEffects.All, enter.Effect);
-                Ui.Call(screen, "OnDragDrop", new DragEventArgs(data, 0, 10, 10, DragDropEffects.All, DragDropEffects.All));
-                Ui.Call(screen, "OnDragDrop", new DragEventArgs(data, 0, 10, 10, DragDropEffects.All, DragDropEffects.All));
-                Assert.Equal(1, Ui.Grid(screen).Rows.Count);
-                Assert.Equal(Archive, Ui.Grid(screen)[0, 0].Value);
+                Ui.Call(grid, "OnDragDrop", new DragEventArgs(data, 0, 10, 10, DragDropEffects.All, DragDropEffects.All));
+                Ui.Call(grid, "OnDragDrop", new DragEventArgs(data, 0, 10, 10, DragDropEffects.All, DragDropEffects.All));
+                Assert.Equal(1, grid.Rows.Count);
+                Assert.Equal(Archive, grid[0, 0].Value);
                 Ui.WaitFor(() => watcher.Snapshot().Length == 1);
                 Assert.Equal("PST file named \"" + Archive + "\" is already present in the list.", watcher.Snapshot()[0]);
             }

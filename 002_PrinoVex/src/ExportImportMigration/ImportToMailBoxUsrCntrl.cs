@@ -1441,11 +1441,13 @@ namespace PrinoVex.ExportImportMigration
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void dgViewForPSTColl_DragEnter(object sender, DragEventArgs e)
         {
+            ImportToMailBoxUsrCntrl_DragEnter(sender, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void dgViewForPSTColl_DragDrop(object sender, DragEventArgs e)
         {
+            ImportToMailBoxUsrCntrl_DragDrop(sender, e);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
