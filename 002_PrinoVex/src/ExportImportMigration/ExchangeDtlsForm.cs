@@ -23,8 +23,8 @@ namespace PrinoVex.ExportImportMigration
         public string m_strHomeMTAPath;
         public string m_strExchHomeServerName;
 
-        private static readonly string[] s_arrLabels = { "Server Name", "Domain Name", "User Name", "Mail Store Name",
-            "User OU Path", "System Mailbox Path", "Exchange Server Name", "Home MDB Path", "Home MTA Path", "Exchange Home Server Name" };
+        private static readonly string[] s_arrLabels = { "Server Name", "Domain Name", "Mail Store Name",
+            "Home MDB Path", "Home MTA Path", "Exchange Home Server Name" };
         private TextBox[] m_arrFields;
         private SysButton btnOk;
         private SysButton btnCancel;
@@ -40,14 +40,10 @@ namespace PrinoVex.ExportImportMigration
         {
             m_strServerName = m_arrFields[0].Text.Trim();
             m_strDomainName = m_arrFields[1].Text.Trim();
-            m_strUserName = m_arrFields[2].Text.Trim();
-            m_strMailStoreName = m_arrFields[3].Text.Trim();
-            m_strOUPath = m_arrFields[4].Text.Trim();
-            m_strSysMailboxPath = m_arrFields[5].Text.Trim();
-            m_strExchServerName = m_arrFields[6].Text.Trim();
-            m_strHomeMDBPath = m_arrFields[7].Text.Trim();
-            m_strHomeMTAPath = m_arrFields[8].Text.Trim();
-            m_strExchHomeServerName = m_arrFields[9].Text.Trim();
+            m_strMailStoreName = m_arrFields[2].Text.Trim();
+            m_strHomeMDBPath = m_arrFields[3].Text.Trim();
+            m_strHomeMTAPath = m_arrFields[4].Text.Trim();
+            m_strExchHomeServerName = m_arrFields[5].Text.Trim();
             if (m_strServerName == "" || m_strDomainName == "" || m_strMailStoreName == "")
             {
                 PrinoVex.Gadgets.Util.ShowAlert(MessageClass.strCompanyName, MessageClass.strAppTitle, "Please enter the server name, the domain name and the mail store name.", PrinoVex.Gadgets.Choice.OK, PrinoVex.Gadgets.IconType.Stop);
@@ -89,7 +85,7 @@ namespace PrinoVex.ExportImportMigration
             // 
             // btnOk
             // 
-            this.btnOk.Location = new System.Drawing.Point(259, 300);
+            this.btnOk.Location = new System.Drawing.Point(259, 185);
             this.btnOk.Name = "btnOk";
             this.btnOk.Size = new System.Drawing.Size(100, 28);
             this.btnOk.Text = "OK";
@@ -97,7 +93,7 @@ namespace PrinoVex.ExportImportMigration
             // 
             // btnCancel
             // 
-            this.btnCancel.Location = new System.Drawing.Point(365, 300);
+            this.btnCancel.Location = new System.Drawing.Point(365, 185);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(100, 28);
             this.btnCancel.Text = "Cancel";
@@ -107,7 +103,7 @@ namespace PrinoVex.ExportImportMigration
             // 
             this.AcceptButton = this.btnOk;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(480, 340);
+            this.ClientSize = new System.Drawing.Size(480, 225);
             this.Controls.Add(this.btnOk);
             this.Controls.Add(this.btnCancel);
             this.Font = new System.Drawing.Font("Verdana", 8.25F);
