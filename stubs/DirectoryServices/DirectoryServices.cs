@@ -11,9 +11,9 @@ using System.Text;
 
 namespace System.DirectoryServices
 {
-    public enum AuthenticationTypes { None = 0, Secure = 1 }
+    public enum AuthenticationTypes { Secure = 1 }
 
-    public enum SearchScope { Base = 0, OneLevel = 1, Subtree = 2 }
+    public enum SearchScope { Subtree = 2 }
 
     /// <summary>The LDIF file: entries in file order, the first one being the domain's top entry.</summary>
     internal class LdifDirectory

@@ -10,9 +10,9 @@ using System.Text.RegularExpressions;
 
 namespace System.Management
 {
-    public enum ImpersonationLevel { Default = 0, Anonymous = 1, Identify = 2, Impersonate = 3, Delegate = 4 }
+    public enum ImpersonationLevel { Impersonate = 3 }
 
-    public enum AuthenticationLevel { Default = 0, None = 1, Connect = 2, Call = 3, Packet = 4, PacketIntegrity = 5, PacketPrivacy = 6, Unchanged = -1 }
+    public enum AuthenticationLevel { Default = 0 }
 
     public class ConnectionOptions
     {

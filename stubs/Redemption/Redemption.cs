@@ -17,7 +17,7 @@ namespace Redemption
 {
     public enum rdoStoreType { olStoreDefault = 1, olStoreUnicode = 2, olStoreANSI = 3 }
 
-    public enum TxStoreKind { skUnknown = 0, skPstAnsi = 1, skPstUnicode = 2, skPrimaryExchangeMailbox = 3, skPublicFolders = 5 }
+    public enum TxStoreKind { skPstUnicode = 2, skPrimaryExchangeMailbox = 3, skPublicFolders = 5 }
 
     public enum RdoDefaultItemType { olItemMail = 0, olItemCalendar = 1, olItemContact = 2, olItemTask = 3, olItemJournal = 4, olItemNote = 5 }
 
