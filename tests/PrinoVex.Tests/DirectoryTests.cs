@@ -117,11 +117,18 @@ namespace PrinoVex.Tests
                 info.m_strExchHomeServerName = "/o=Test/cn=Servers/cn=TEXCH1";
                 new ExportToExchangeMailBox(report).createActiveDirUser(info, Archive, "jnew");
                 new ExportToExchangeMailBox(report).createActiveDirUser(info, Archive, "tdoe");
+                // A child domain, whose name has three labels.
+                File.AppendAllText(Sandbox.DirectoryFile, "\ndn: DC=eu,DC=test,DC=com\nobjectClass: domain\n\ndn: CN=Users,DC=eu,DC=test,DC=com\nobjectClass: container\n");
+                info.m_strDomainName = "eu.test.com";
+                new ExportToExchangeMailBox(report).createActiveDirUser(info, Archive, "jeu");
 
                 Assert.Equal((int)enumStatus.createUser, report.flag_StatusReport);
                 string directory = File.ReadAllText(Sandbox.DirectoryFile);
                 Assert.Contains("dn: cn=jnew,CN=Users,DC=test,DC=com\nobjectClass: user\nsAMAccountName: jnew\nhomeMTA: CN=Microsoft MTA,CN=TEXCH1\n", directory);
-                Assert.Contains("userPrincipalName: jnew@test.com\nmsExchHomeServerName: /o=Test/cn=Servers/cn=TEXCH1\nuserAccountControl: 32\n", directory);
+                // A normal account, disabled until it is given a password; never one that needs none.
+                Assert.Contains("userPrincipalName: jnew@test.com\nmsExchHomeServerName: /o=Test/cn=Servers/cn=TEXCH1\nuserAccountControl: 514\n", directory);
+                Assert.Contains("dn: cn=jeu,CN=Users,DC=eu,DC=test,DC=com\n", directory);
+                Assert.Contains("userPrincipalName: jeu@eu.test.com\n", directory);
                 Assert.Single(System.Text.RegularExpressions.Regex.Matches(directory, "sAMAccountName: tdoe"));
             }
         }

@@ -93,21 +93,39 @@ namespace PrinoVex.Tests
             }
         }
 
+        /// <summary>A second PST for tdoe: a mail already imported from Archive.pst, a new mail, and a distribution list before a new contact.</summary>
+        private const string ExtraPst = @"<pst name=""Extra"">
+  <folder name=""Inbox"" type=""mail"">
+    <item class=""IPM.Note"" Subject=""Weekly report 1"" SenderEmailAddress=""boss@corp.com"" To=""jdoe@corp.com"" ReceivedTime=""2011-05-01T09:30:00"" Body=""Report number 1."" />
+    <item class=""IPM.Note"" Subject=""Holiday plan"" SenderEmailAddress=""hr@corp.com"" To=""jdoe@corp.com"" ReceivedTime=""2011-07-01T08:00:00"" Body=""See the plan."" />
+  </folder>
+  <folder name=""Contacts"" type=""contact"">
+    <item class=""IPM.DistList"" Subject=""Team"" />
+    <item class=""IPM.Contact"" FullName=""Carla Diaz"" Email1Address=""carla@example.com"" FileAs=""Diaz, Carla"" />
+  </folder>
+</pst>";
+
         [Fact]
-        public void Import_WithRemoveDuplicates_CopiesNothingTheSecondTime_AndWritesTheDuplicateReport()
+        public void Import_WithRemoveDuplicates_CopiesOnlyItemsNotYetInTheMailbox_AndWritesTheDuplicateReport()
         {
             string report = Path.Combine(Application.StartupPath, "Duplicate Report.csv");
             File.Delete(report);
             using (new Sandbox())
             {
-                Assert.Equal(new[] { "Archive_tdoe|20|2|1|1|2|0" }, Import("tdoe", true, Pst("Archive.pst")).ReportRows);
-                Assert.Equal(new[] { "Archive_tdoe|0|0|0|0|0|0" }, Import("tdoe", true, Pst("Archive.pst")).ReportRows);
-                Assert.Equal(18, MailboxFolder("Inbox").Elements("item").Count());
+                Assert.Equal(new[] { "Archive_tdoe|20|2|1|1|2|1" }, Import("tdoe", true, Pst("Archive.pst")).ReportRows);
+                File.WriteAllText("/TPC1/C/Mail/Extra.pst", ExtraPst);
+                Assert.Equal(new[] { "Archive_tdoe|0|0|0|0|0|0", "Extra_tdoe|1|1|0|0|0|0" },
+                    Import("tdoe", true, Pst("Archive.pst"), "/TPC1/C/Mail/Extra.pst").ReportRows.OrderBy(r => r));
+                Assert.Equal(19, MailboxFolder("Inbox").Elements("item").Count());
+                Assert.Equal("Holiday plan", (string)MailboxFolder("Inbox").Elements("item").Last().Attribute("Subject"));
+                Assert.Equal(new[] { "Anna Smith", "Bob Stone", "Carla Diaz" }, MailboxFolder("Contacts").Elements("item").Select(i => (string)i.Attribute("FullName")));
                 Assert.Equal(2, MailboxFolder("Tasks").Elements("item").Count());
+                Assert.Equal("Parking level 3", (string)MailboxFolder("Notes").Elements("item").Single().Attribute("Subject"));
                 string[] lines = File.ReadAllLines(report);
                 Assert.Equal("FolderPath,Subject,SenderEmailAddress", lines[0]);
                 Assert.Contains(@"\Inbox,Weekly report 17,boss@corp.com", lines);
                 Assert.Contains(@"\Inbox\Projects,Kick-off,pm@corp.com", lines);
+                Assert.Equal(2, lines.Count(l => l == @"\Inbox,Weekly report 1,boss@corp.com"));
             }
             File.Delete(report);
         }

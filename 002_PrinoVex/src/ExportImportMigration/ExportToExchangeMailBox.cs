@@ -127,8 +127,6 @@ namespace PrinoVex.ExportImportMigration
 
                 #region "search domain for user"
 
-                m_strDomainName = m_strDomainName.Replace(".com", "");
-
                 m_bUserExist = searchUser(p_strMailboxName);
                 if (!m_bUserExist)
                 {
@@ -467,21 +465,25 @@ namespace PrinoVex.ExportImportMigration
             {
                 m_strMailBoxName = p_strMailBoxName;
                 m_strMailBoxCN = p_strMailBoxName;
+                string m_strDCString = null;
+                string m_strDomainDN = null;
+                createDCString(m_strDomainName, out m_strDCString, out m_strDomainDN);
 
-                DirectoryEntry objUsersEntry = new DirectoryEntry("LDAP://" + m_strDomainName + "/CN=Users,DC=" + m_strDomainName + ",DC=com");
+                DirectoryEntry objUsersEntry = new DirectoryEntry("LDAP://" + m_strDomainName + "/CN=Users," + m_strDCString);
 
                 DirectoryEntry MailBoxUser = objUsersEntry.Children.Add("cn=" + m_strMailBoxCN, "user");
                 MailBoxUser.Properties["sAMAccountName"].Add(m_strMailBoxName);
                 MailBoxUser.Properties["homeMTA"].Value = m_strHomeMTAPath;
                 MailBoxUser.Properties["homeMDB"].Value = m_strHomeMDBPath;
                 MailBoxUser.Properties["mailNickname"].Value = m_strMailBoxName;
-                MailBoxUser.Properties["userPrincipalName"].Value = m_strMailBoxName + "@" + m_strDomainName + ".com";
+                MailBoxUser.Properties["userPrincipalName"].Value = m_strMailBoxName + "@" + m_strDomainName;
 
 
 
                 MailBoxUser.Properties["msExchHomeServerName"].Value = m_strExchHomeServerName;
                 MailBoxUser.CommitChanges();
-                MailBoxUser.Properties["userAccountControl"].Value = 0x0020;
+                //Normal account, disabled (0x0202): it has no password yet
+                MailBoxUser.Properties["userAccountControl"].Value = 0x0202;
                 MailBoxUser.CommitChanges();
 
             }
@@ -2083,7 +2085,7 @@ namespace PrinoVex.ExportImportMigration
 
             MD5 objMd5Hash = MD5.Create();
 
-            byte[] objInput = Encoding.ASCII.GetBytes(input);
+            byte[] objInput = Encoding.UTF8.GetBytes(input);
             byte[] objHash = objMd5Hash.ComputeHash(objInput);
             StringBuilder objStr = new StringBuilder();
 
@@ -2105,7 +2107,8 @@ namespace PrinoVex.ExportImportMigration
         {
             try
             {
-                m_DupItemsDataTable.Columns.Add("DuplicateStr", typeof(string));
+                if (!m_DupItemsDataTable.Columns.Contains("DuplicateStr"))
+                    m_DupItemsDataTable.Columns.Add("DuplicateStr", typeof(string));
 
                 iteratePSTFolders(m_objSourceStore.IPMRootFolder, p_strMailboxName);
 
@@ -2189,7 +2192,8 @@ namespace PrinoVex.ExportImportMigration
 
                             switch (objFolder.DefaultItemType)
                             {
-                                //copy only mails
+                                //copy mails and notes
+                                case (int)RdoDefaultItemType.olItemNote:
                                 case (int)RdoDefaultItemType.olItemMail:
 
                                     if (m_objDestExchFolder.Items.Count > 0)
@@ -2355,8 +2359,16 @@ namespace PrinoVex.ExportImportMigration
                         temprow[0] = strToGetMd5Of;
                         objEmailItem.CopyTo(m_objDestExchFolder);
 
-                        m_iMailCnt++;
-                        m_objStatusReport.Invoke(new UpdateMailDelegate(updateMailsStatus), new object[] { m_iMailCnt.ToString(), p_strMailboxName });
+                        if (((RDOFolder)objEmailItem.Parent).DefaultItemType == (int)RdoDefaultItemType.olItemNote)
+                        {
+                            m_iNotesCnt++;
+                            m_objStatusReport.Invoke(new UpdateNotesDelegate(updateNotesStatus), new object[] { m_iNotesCnt.ToString(), p_strMailboxName });
+                        }
+                        else
+                        {
+                            m_iMailCnt++;
+                            m_objStatusReport.Invoke(new UpdateMailDelegate(updateMailsStatus), new object[] { m_iMailCnt.ToString(), p_strMailboxName });
+                        }
                         m_DupItemsDataTable.Rows.Add(temprow);
                     }
                 }
@@ -2488,16 +2500,29 @@ namespace PrinoVex.ExportImportMigration
                                         m_objStatusReport.Invoke(new UpdateStatusBar(updateStatusBar), new object[] { "Checking for duplicates ..." });
                                         for (int indmaildest = 1; indmaildest <= m_objDestExchFolder.Items.Count; indmaildest++)
                                         {
-                                            RDOMail objDesttmItem = m_objDestExchFolder.Items[indmaildest];
-                                            ExchangeContactItem((RDOContactItem)objDesttmItem);
-
+                                            try
+                                            {
+                                                RDOMail objDesttmItem = m_objDestExchFolder.Items[indmaildest];
+                                                ExchangeContactItem((RDOContactItem)objDesttmItem);
+                                            }
+                                            catch (Exception Exe)
+                                            {
+                                                m_objLogFile.Error("ExportToExchangeMailBox class iteratePSTFoldersContact() : " + Exe.Message);
+                                            }
                                         }
                                         m_objStatusReport.Invoke(new UpdateStatusBar(updateStatusBar), new object[] { "Importing MS Outlook PST file(s) ...." });
                                     }
                                     for (int ind = 1; ind <= objFolder.Items.Count; ind++)
                                     {
-                                        objPSTMail = (RDOMail)(objFolder.Items[ind]);
-                                        PstContactItem((RDOContactItem)objPSTMail, p_strMailboxName);
+                                        try
+                                        {
+                                            objPSTMail = (RDOMail)(objFolder.Items[ind]);
+                                            PstContactItem((RDOContactItem)objPSTMail, p_strMailboxName);
+                                        }
+                                        catch (Exception Exe)
+                                        {
+                                            m_objLogFile.Error("ExportToExchangeMailBox class iteratePSTFoldersContact() : " + Exe.Message);
+                                        }
                                     }
                                 }
                             }
@@ -3164,6 +3189,7 @@ namespace PrinoVex.ExportImportMigration
         {
             try
             {
+                m_objSourceStore.Remove();
                 m_objSourceStore = m_objRdoSession.Stores.AddPSTStore(p_strPstPath, (int)rdoStoreType.olStoreDefault, "");
                 iteratePSTFoldersTasks(m_objSourceStore.IPMRootFolder, p_strMailboxName);
             }
