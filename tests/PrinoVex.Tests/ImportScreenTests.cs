@@ -115,6 +115,8 @@ namespace PrinoVex.Tests
                 using (mainForm)
                 using (AlertWatcher watcher = new AlertWatcher())
                 {
+                    // With Remove Duplicates checked, each refused Import closes its duplicate report again.
+                    Ui.Field<CheckBox>(screen, "chk_RmvDuplcate").Checked = true;
                     Ui.Click(screen, "btn_Import_Click");
                     Ui.Call(screen, "addPstFileInDataGridView", Archive);
                     Ui.Click(screen, "btn_Import_Click");
@@ -128,6 +130,7 @@ namespace PrinoVex.Tests
                     Assert.False(mainForm.IsDisposed);
                 }
             }
+            File.Delete(Path.Combine(Application.StartupPath, "Duplicate Report.csv"));
         }
 
         [Fact]

@@ -324,7 +324,7 @@ namespace PrinoVex.ExportImportMigration
                     }
                 }
                 btnRemove.Enabled = true;
-                dgViewForPSTColl.CurrentCell = dgViewForPSTColl[0, 1];
+                dgViewForPSTColl.CurrentCell = dgViewForPSTColl[0, 0];
             }
             catch (Exception ex)
             {
@@ -658,6 +658,7 @@ namespace PrinoVex.ExportImportMigration
         {
             try
             {
+                lock (m_listCorruptedPST)
                 if (arrayList != null)
                 {
                     foreach (string str in arrayList)
@@ -877,9 +878,13 @@ namespace PrinoVex.ExportImportMigration
                 Application.DoEvents();
                 m_objStatusReport.btnOk.Enabled = true;
                 m_objStatusReport.btnSaveReport.Enabled = true;
-                // This text is set whether or not any rows were moved to the final report as
-                // errors.
+                // Rows moved to the final report as errors mean that not every file was imported.
                 m_objStatusReport.toolStripStatusLabel1.Text = "Completed Successfully.";
+                foreach (DataGridViewRow dgvwRow in m_objStatusReport.grdvwComplete.Rows)
+                {
+                    if (Convert.ToString(dgvwRow.Cells[1].Value) == "Error")
+                        m_objStatusReport.toolStripStatusLabel1.Text = "Unable to import the following MS Outlook PST file(s) in the Exchange Server.";
+                }
             }
             catch (Exception ex)
             {
@@ -1275,19 +1280,21 @@ namespace PrinoVex.ExportImportMigration
                 m_objLogFile.Error("ImportToMailBoxUsrCntrl class btnImport_Click() : " + ex.Message);
                 m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
             }
-            // The writer is closed only after the status dialog returns, which is after the import
-            // threads have had the chance to write duplicate entries to it.
-            if (flag == 1)
+            finally
             {
-                try
+                // The writer is closed after the status dialog returns, which is after the import
+                // threads have had the chance to write duplicate entries to it, and on the
+                // validation returns above.
+                if (flag == 1)
                 {
-                    strmWr.Close();
+                    try
+                    {
+                        strmWr.Close();
+                    }
+                    catch
+                    {
+                    }
                 }
-                catch
-                {
-                }
-
-
             }
             // Any path that reaches here closes the main form, including the exception path. The
             // validation returns above leave the form open so the user can correct the list.
