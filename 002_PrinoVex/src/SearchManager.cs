@@ -113,6 +113,8 @@ namespace PrinoVex
                 // so an item that finishes quickly cannot drive it to zero while others are still
                 // being queued.
                 m_siNumBusy = m_ArrayHosts.Count;
+                // Already set when there is no host to wait for.
+                doneEvent = new ManualResetEvent(m_ArrayHosts.Count == 0);
 
                 for (int ik = 0; ik < m_ArrayHosts.Count; ik++)
                 {
@@ -320,7 +322,7 @@ namespace PrinoVex
                 }
                 try
                 {
-                    int siFileSize = 0;
+                    long siFileSize = 0;
 
                     //Setting query as per User inputs
                     ObjectQuery objQuery = null;
@@ -354,11 +356,9 @@ namespace PrinoVex
 
                             siFileSize = 0;
                             // FileSize arrives from WMI as an unsigned 64-bit value.
-                            // Convert.ToInt32 throws for files of 2 GB or more, and that file is
-                            // then logged and left out of the results.
                             if (curObj["FileSize"].ToString() != "0")
                             {
-                                siFileSize = Convert.ToInt32(curObj["FileSize"]);
+                                siFileSize = Convert.ToInt64(curObj["FileSize"]);
                             }
                             string strfilename = Path.GetFileName(curObj["Name"].ToString());
                             // WMI's Name property already holds the full path on the remote
@@ -373,7 +373,8 @@ namespace PrinoVex
                         }
                     }
                 }
-                catch (Exception exc)
+                // Access and RPC failures of the query go to the outer catch blocks, which record the host.
+                catch (Exception exc) when (!(exc is UnauthorizedAccessException || exc is System.Runtime.InteropServices.COMException))
                 {
                     ExceptionLogger.LogError("SearchManager", "SearchJob", exc);
                 }
@@ -388,6 +389,7 @@ namespace PrinoVex
                 {
                     m_isUnAuthorizedUser = true;
                     // The Contains check keeps a host from being listed twice in the warning text.
+                    lock (m_listHostUnAuthorizedUser)
                     if (!m_listHostUnAuthorizedUser.Contains(p_currentHost))
                     {
                         m_listHostUnAuthorizedUser.Add(p_currentHost);
@@ -406,6 +408,7 @@ namespace PrinoVex
                     if (exc.Message.Contains("RPC"))
                     {
                         m_isRPCServicesNotEnabled = true;
+                        lock (m_listHostRPCServicesNotEnabled)
                         if (!m_listHostRPCServicesNotEnabled.Contains(p_currentHost))
                         {
                             m_listHostRPCServicesNotEnabled.Add(p_currentHost);

@@ -109,19 +109,25 @@ namespace PrinoVex.Tests
         }
 
         [Fact]
-        public void Search_ShowsTheFilesOfAComputerWhoseDriveShareIsOff_AsDenied_AndLeavesThemOut()
+        public void Search_ShowsTheFilesOfAComputerWhoseDriveShareIsOff_AsDenied_AndLeavesThemOut_AndWarnsOfASilentLocalComputer()
         {
             using (new Sandbox())
             {
+                // A file of 2 GB, and this computer in the directory with no WMI answering.
+                Sandbox.Run("truncate", "-s 2G /TPC3/C/Mail/Big.pst");
+                File.AppendAllText(Sandbox.DirectoryFile, "\ndn: CN=" + Environment.MachineName + ",DC=test,DC=com\nobjectClass: computer\n");
                 MainForm mainForm;
                 ImportToMailBoxUsrCntrl screen = Ui.OpenImportScreen(out mainForm);
                 using (mainForm)
-                using (new AlertWatcher())
+                using (AlertWatcher watcher = new AlertWatcher())
                 {
-                    UncPage page = SearchNetwork(screen, new[] { "TPC3" }, @"C:\Mail", unc => { });
-                    Assert.Equal(new[] { @"Archive.pst|TPC3|\\TPC3\C$\Mail\Archive.pst|denied", @"Locked.pst|TPC3|\\TPC3\C$\Mail\Locked.pst|denied" }, page.Rows);
+                    UncPage page = SearchNetwork(screen, new[] { "TPC3", Environment.MachineName }, @"C:\Mail", unc => { });
+                    Assert.Equal(new[] { @"Archive.pst|TPC3|\\TPC3\C$\Mail\Archive.pst|denied", @"Big.pst|TPC3|\\TPC3\C$\Mail\Big.pst|denied",
+                        @"Locked.pst|TPC3|\\TPC3\C$\Mail\Locked.pst|denied" }, page.Rows);
                     Assert.Empty(page.Reachable);
                     Assert.Equal(0, Ui.Grid(screen).Rows.Count);
+                    Ui.WaitFor(() => watcher.Snapshot().Length == 1);
+                    Assert.Equal("Firewall enabled on machine(s) " + Environment.MachineName + ".", watcher.Snapshot()[0]);
                 }
             }
         }
@@ -139,8 +145,8 @@ namespace PrinoVex.Tests
                     UncPage page = SearchNetwork(screen, new[] { "TPC3" }, @"C:\Mail\", unc => Ui.Click(unc, "btnShare_Click_1"));
                     string share = Directory.GetFileSystemEntries("/TPC3").Select(Path.GetFileName).Single(n => n.EndsWith("_FendeVo$"));
                     Assert.True(File.Exists("/TPC3/" + share + "/Archive.pst"));
-                    string archive = @"\\\TPC3\" + share + @"\Archive.pst";
-                    string locked = @"\\\TPC3\" + share + @"\Locked.pst";
+                    string archive = @"\\TPC3\" + share + @"\Archive.pst";
+                    string locked = @"\\TPC3\" + share + @"\Locked.pst";
                     Assert.Equal(new[] { "Archive.pst|TPC3|" + archive + "|access", "Locked.pst|TPC3|" + locked + "|access" }, page.Rows);
                     Assert.Equal(new[] { archive, locked }, page.Reachable);
                     Assert.Equal(share + @"\", Ui.Field<Hashtable>(screen, "m_hsShareDel")["TPC3"]);

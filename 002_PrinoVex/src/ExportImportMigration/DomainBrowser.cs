@@ -105,16 +105,13 @@ namespace PrinoVex.ExportImportMigration
                 System.Net.IPHostEntry list = System.Net.Dns.GetHostByName(System.Net.Dns.GetHostName());
                 string name = list.HostName.ToString();
                 string[] strPCFullName = name.Split('.');
+                m_CurrentDomName = null;
                 // Every label after the host label is appended, so "pc1.corp.local" gives
                 // "corp.local".
                 for (int n = 0; n < strPCFullName.Length; n++)
                 {
-                    // This compares label text, not position, so a later label equal to the host
-                    // label is skipped as well.
-                    if (strPCFullName[n] != strPCFullName[0])
+                    if (n != 0)
                     {
-                        // m_CurrentDomName is not reset first, so a second call appends to the
-                        // previous result.
                         m_CurrentDomName = m_CurrentDomName + strPCFullName[n].ToString() + ".";
                     }
                 }

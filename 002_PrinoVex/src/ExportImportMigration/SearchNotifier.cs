@@ -10,9 +10,9 @@ namespace PrinoVex.ExportImportMigration
     {
         public string m_strName;
         public string m_strPath;
-        public int m_iSize;
+        public long m_iSize;
 
-        public FileDetails(string p_strName, string p_strPath, int p_iSize)
+        public FileDetails(string p_strName, string p_strPath, long p_iSize)
         {
             m_strName = p_strName;
             m_strPath = p_strPath;

@@ -470,10 +470,8 @@ namespace PrinoVex.ExportImportMigration
                                         // The searched folder, "C$\Mail\" in the row's path, is reached
                                         // through the hidden share "<name>$".
                                         _str_newpath = _str_newpath.Replace(localPath.Replace(":", "$"), shdlname + @"$\");
-                                        // The path already starts with "\\". One more backslash is
-                                        // added after the replacement, matching the original
-                                        // output format.
-                                        string _str1 = @"\"+_str_newpath;
+                                        // The path already starts with "\\", so it stays a UNC path.
+                                        string _str1 = _str_newpath;
                                         dataGridView1.Rows[k].Cells[2].Value = _str1;
                                         dataGridView1.Rows[k].Cells[3].Value = PrinoVex.ImportMigration.Properties.Resources.access;
                                         m_ArrFilePath.Add(_str1);
