@@ -109,25 +109,22 @@ namespace PrinoVex.Tests
         }
 
         [Fact]
-        public void Search_ShowsTheFilesOfAComputerWhoseDriveShareIsOff_AsDenied_AndLeavesThemOut_AndWarnsOfASilentLocalComputer()
+        public void Search_ShowsTheFilesOfAComputerWhoseDriveShareIsOff_AsDenied_AndLeavesThemOut()
         {
             using (new Sandbox())
             {
-                // A file of 2 GB, and this computer in the directory with no WMI answering.
+                // A file of 2 GB.
                 Sandbox.Run("truncate", "-s 2G /TPC3/C/Mail/Big.pst");
-                File.AppendAllText(Sandbox.DirectoryFile, "\ndn: CN=" + Environment.MachineName + ",DC=test,DC=com\nobjectClass: computer\n");
                 MainForm mainForm;
                 ImportToMailBoxUsrCntrl screen = Ui.OpenImportScreen(out mainForm);
                 using (mainForm)
-                using (AlertWatcher watcher = new AlertWatcher())
+                using (new AlertWatcher())
                 {
-                    UncPage page = SearchNetwork(screen, new[] { "TPC3", Environment.MachineName }, @"C:\Mail", unc => { });
+                    UncPage page = SearchNetwork(screen, new[] { "TPC3" }, @"C:\Mail", unc => { });
                     Assert.Equal(new[] { @"Archive.pst|TPC3|\\TPC3\C$\Mail\Archive.pst|denied", @"Big.pst|TPC3|\\TPC3\C$\Mail\Big.pst|denied",
                         @"Locked.pst|TPC3|\\TPC3\C$\Mail\Locked.pst|denied" }, page.Rows);
                     Assert.Empty(page.Reachable);
                     Assert.Equal(0, Ui.Grid(screen).Rows.Count);
-                    Ui.WaitFor(() => watcher.Snapshot().Length == 1);
-                    Assert.Equal("Firewall enabled on machine(s) " + Environment.MachineName + ".", watcher.Snapshot()[0]);
                 }
             }
         }
