@@ -595,11 +595,12 @@ namespace PrinoVex.ExportImportMigration
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void threadCall(Object p_objThreadData)
         {
+            ExportToExchangeMailBox exportMailBox = null;
             try
             {
                 ThreadData objThreadData = (ThreadData)p_objThreadData;
                 //for every mail box logon to an exchange mailbox belonging to that mailBox
-                ExportToExchangeMailBox exportMailBox = new ExportToExchangeMailBox(m_objStatusReport);
+                exportMailBox = new ExportToExchangeMailBox(m_objStatusReport);
                 exportMailBox.BlRemvDuplicate = chk_RmvDuplcate.Checked;
                 exportMailBox.logOnSession();
                 exportMailBox.logOnToExchMailBox(objThreadData.strMailboxName);
@@ -629,8 +630,6 @@ namespace PrinoVex.ExportImportMigration
                 // alert.
                 addArrayList(m_listCorruptedPST, exportMailBox.m_listCorruptedPST);
                 addArrayList(m_listPasswordProtectedPST, exportMailBox.m_listPasswordProtectedPST);
-
-                exportMailBox.releaseResources();
             }
             catch (Exception ex)
             {
@@ -639,6 +638,9 @@ namespace PrinoVex.ExportImportMigration
             }
             finally
             {
+                // A worker that throws still logs off and releases its mailbox session.
+                if (exportMailBox != null)
+                    exportMailBox.releaseResources();
                 // The decrement sits in finally so a worker that throws still counts as finished;
                 // otherwise doneEvent would never be set and the wait would never return.
                 // Interlocked is needed because up to five workers can finish at the same moment.
