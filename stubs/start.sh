@@ -11,6 +11,6 @@ cp -n "$here"/sample/pst/Archive.pst /PC3/C/Mail/
 rm -rf /PC2
 export MONO_IOMAP=all
 if [ -n "$DISPLAY" ]; then
-    exec mono "$here/../002_PrinoVex/bin/Debug/net48/PrinoVex.exe"
+    exec mono "$here/../PrinoVex/bin/Debug/net48/PrinoVex.exe"
 fi
-exec xvfb-run -a -s "-screen 0 1280x900x24" mono "$here/../002_PrinoVex/bin/Debug/net48/PrinoVex.exe"
+exec xvfb-run -a -s "-screen 0 1280x900x24" mono "$here/../PrinoVex/bin/Debug/net48/PrinoVex.exe"
