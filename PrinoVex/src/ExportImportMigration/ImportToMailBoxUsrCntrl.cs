@@ -443,7 +443,7 @@ namespace PrinoVex.ExportImportMigration
             }
             catch (Exception ex)
             {
-                m_objLogFile.Error("ExportToPstUsrCntrl class shutdownProg() : " + ex.Message);
+                m_objLogFile.Error("ImportToMailBoxUsrCntrl class shutdownProg() : " + ex.Message);
                 m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
             }
         }
@@ -586,7 +586,7 @@ namespace PrinoVex.ExportImportMigration
             }
             catch (Exception ex)
             {
-                ExceptionLogger.LogError("SearchManager", "convertArrayListToCommaSeparatedString", ex);
+                ExceptionLogger.LogError("ImportToMailBoxUsrCntrl", "convertArrayListToCommaSeparatedString", ex);
             }
             return val;
         }
@@ -604,7 +604,7 @@ namespace PrinoVex.ExportImportMigration
                 exportMailBox.BlRemvDuplicate = chk_RmvDuplcate.Checked;
                 exportMailBox.logOnSession();
                 exportMailBox.logOnToExchMailBox(objThreadData.strMailboxName);
-                foreach (string strPstPath in objThreadData.strPstPath)
+                foreach (string strPstPath in objThreadData.arrPstPaths)
                 {
 
                     // The report row name is the file name without its last extension, followed by
@@ -652,22 +652,22 @@ namespace PrinoVex.ExportImportMigration
         }
 
         /// <summary>
-        /// The first parameter hides the field of the same name; this method works on whatever list
-        /// is passed in. A null source list is ignored. Each entry is cast to string.
+        /// Adds to p_listTarget each entry of p_listSource that it lacks. A null source list is
+        /// ignored. Each entry is cast to string.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void addArrayList(ArrayList m_listCorruptedPST, ArrayList arrayList)
+        private void addArrayList(ArrayList p_listTarget, ArrayList p_listSource)
         {
             try
             {
-                lock (m_listCorruptedPST)
-                if (arrayList != null)
+                lock (p_listTarget)
+                if (p_listSource != null)
                 {
-                    foreach (string str in arrayList)
+                    foreach (string str in p_listSource)
                     {
-                        if (!m_listCorruptedPST.Contains(str))
+                        if (!p_listTarget.Contains(str))
                         {
-                            m_listCorruptedPST.Add(str);
+                            p_listTarget.Add(str);
                         }
                     }
                 }
@@ -967,7 +967,7 @@ namespace PrinoVex.ExportImportMigration
                 for (int j = 0; j < p_strPstName.Length; j++)
                 {
                     bool isDuplicate = false;
-                    string strPstName = p_strPstName[j].ToString();
+                    string strPstName = p_strPstName[j];
                     // The check is a case-sensitive substring test anywhere in the path.
                     // Processing stops at the first entry that fails it; files already added stay
                     // in the grid and later entries are ignored.
@@ -1070,32 +1070,32 @@ namespace PrinoVex.ExportImportMigration
 
                 if (m_result != null)
                 {
-                    string FoundMail = null;
-                    string ExchMDBName = null;
+                    string strAccountName = null;
+                    string strExchHomeServerName = null;
                     string entryValue = dgViewForPSTColl.CurrentCell.Value.ToString();
                     if (m_result.Properties["sAMAccountName"].Value != null)
                     {
-                        FoundMail = m_result.Properties["sAMAccountName"].Value.ToString();
+                        strAccountName = m_result.Properties["sAMAccountName"].Value.ToString();
                     }
 
 
                     if (m_result.Properties["msexchhomeservername"].Value != null)
                     {
-                        ExchMDBName = m_result.Properties["msexchhomeservername"].Value.ToString();
+                        strExchHomeServerName = m_result.Properties["msexchhomeservername"].Value.ToString();
                     }
 
                     // The typed name must equal the account's sAMAccountName, ignoring case. The
                     // account must also have msExchHomeServerName set; an account without it is
                     // reported as having no mailbox and the row is struck out.
-                    if (string.IsNullOrEmpty(FoundMail) == false && entryValue.ToUpper() == FoundMail.ToUpper())
+                    if (string.IsNullOrEmpty(strAccountName) == false && entryValue.ToUpper() == strAccountName.ToUpper())
                     {
-                        if (string.IsNullOrEmpty(ExchMDBName) == false)
+                        if (string.IsNullOrEmpty(strExchHomeServerName) == false)
                         {
                             isFoundInAD = true;
                         }
                         else
                         {
-                            PrinoVexUIGadget.Util.ShowAlert(MessageClass.strCompanyName, MessageClass.strAppTitle, "User " + FoundMail + " does not have mailbox.", PrinoVexUIGadget.Choice.OK, PrinoVexUIGadget.IconType.Stop);
+                            PrinoVexUIGadget.Util.ShowAlert(MessageClass.strCompanyName, MessageClass.strAppTitle, "User " + strAccountName + " does not have mailbox.", PrinoVexUIGadget.Choice.OK, PrinoVexUIGadget.IconType.Stop);
                         }
 
                     }
@@ -1142,16 +1142,16 @@ namespace PrinoVex.ExportImportMigration
                 {
                     myEntryPath = new DirectoryEntry("LDAP://" + (string)rootDSE.Properties["defaultNamingContext"].Value);
                 }
-                DirectorySearcher dsSearchRSDP = new DirectorySearcher(myEntryPath);
+                DirectorySearcher objSearcher = new DirectorySearcher(myEntryPath);
                 // The typed name is escaped before it goes into the filter. For example, "a*b"
                 // becomes "a\2ab", so it matches that literal name rather than acting as a
                 // wildcard.
-                dsSearchRSDP.Filter = ("(&(objectClass=USER)(sAMAccountName=" + escapeLdapFilterValue(strUName) + "))");
-                if (dsSearchRSDP != null)
+                objSearcher.Filter = ("(&(objectClass=USER)(sAMAccountName=" + escapeLdapFilterValue(strUName) + "))");
+                if (objSearcher != null)
                 {
-                    if (dsSearchRSDP.FindOne() != null)
+                    if (objSearcher.FindOne() != null)
                     {
-                        m_result = dsSearchRSDP.FindOne().GetDirectoryEntry();
+                        m_result = objSearcher.FindOne().GetDirectoryEntry();
                     }
                 }
 
@@ -1216,9 +1216,9 @@ namespace PrinoVex.ExportImportMigration
                 {
                     // The report opens in append mode in the startup folder, so every run adds
                     // another header line to an existing file.
-                    string DupicateFolder = "\\Duplicate Report";
-                    string Dridir = Application.StartupPath + DupicateFolder + ".csv";
-                    strmWr = new StreamWriter(Dridir, true);
+                    string strReportName = "\\Duplicate Report";
+                    string strReportPath = Application.StartupPath + strReportName + ".csv";
+                    strmWr = new StreamWriter(strReportPath, true);
                     strmWr.WriteLine("FolderPath,Subject,SenderEmailAddress");
                     flag = 1;
                 }
@@ -1244,7 +1244,6 @@ namespace PrinoVex.ExportImportMigration
                 Application.DoEvents();
                 // convertDataGridToDataTable always returns a table, possibly empty, so the
                 // empty-table check below covers the case where no row passed validation.
-                objSourceDataTable = new DataTable();
                 objSourceDataTable = convertDataGridToDataTable();
                 if (objSourceDataTable.Rows != null && objSourceDataTable.Rows.Count == 0)
                 {
@@ -1260,8 +1259,7 @@ namespace PrinoVex.ExportImportMigration
                     return;
                 }
                 Application.DoEvents();
-                int integrationFlag = 1;
-                m_objStatusReport = new StatusReport(integrationFlag);
+                m_objStatusReport = new StatusReport((int)enumStatus.importPst);
 
                 //code for disabling the mainForm - To prevent adding any other folder or PST
                 this.Enabled = false;
@@ -1279,7 +1277,7 @@ namespace PrinoVex.ExportImportMigration
             }
             catch (Exception ex)
             {
-                m_objLogFile.Error("ImportToMailBoxUsrCntrl class btnImport_Click() : " + ex.Message);
+                m_objLogFile.Error("ImportToMailBoxUsrCntrl class btn_Import_Click() : " + ex.Message);
                 m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
             }
             finally
@@ -1337,7 +1335,7 @@ namespace PrinoVex.ExportImportMigration
             }
             catch (Exception ex)
             {
-                m_objLogFile.Error("ExportToPstUsrCntrl class ShareDeletion() : " + ex.Message);
+                m_objLogFile.Error("ImportToMailBoxUsrCntrl class ShareDeletion() : " + ex.Message);
             }
         }
 
@@ -1366,7 +1364,7 @@ namespace PrinoVex.ExportImportMigration
             }
             catch (Exception ex)
             {
-                m_objLogFile.Error("ExportToPstUsrCntrl class ImportSerialization() : " + ex.Message);
+                m_objLogFile.Error("ImportToMailBoxUsrCntrl class ImportSerialization() : " + ex.Message);
                 m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
             }
         }
@@ -1442,7 +1440,7 @@ namespace PrinoVex.ExportImportMigration
             }
             catch (Exception ex)
             {
-                m_objLogFile.Error("ImportToMailBoxUsrCntrl class checkForDuplicates() : " + ex.Message);
+                m_objLogFile.Error("ImportToMailBoxUsrCntrl class addPstFileInDataGridView() : " + ex.Message);
                 m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
             }
         }

@@ -8,7 +8,7 @@ namespace PrinoVex.ExportImportMigration
 	/// </summary>
 	internal class ThreadData
 	{
-        public ArrayList strPstPath ;
+        public ArrayList arrPstPaths;
 		public string strMailboxName;
 		/// <summary>
 		/// Not set by the constructor, so it stays 0 unless the caller assigns it after
@@ -17,11 +17,11 @@ namespace PrinoVex.ExportImportMigration
 		public int ThreadIndex;
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public ThreadData(ArrayList p_strPstPath, string p_strMailboxName)
+		public ThreadData(ArrayList p_arrPstPaths, string p_strMailboxName)
 		{
 			// The list is stored by reference, so changes made to it by the caller are also seen
 			// by the worker.
-			strPstPath     = p_strPstPath;
+			arrPstPaths    = p_arrPstPaths;
 			strMailboxName = p_strMailboxName;
 		}
 	}//end of the ThreadData
