@@ -43,17 +43,13 @@ namespace PrinoVex.ExportImportMigration
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ArrayList ArryFiles()
         {
-            ArrayList arrOut = new ArrayList();
-            arrOut = m_objUserCntrl.SelectedFiles();
-            return arrOut;
+            return m_objUserCntrl.SelectedFiles();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Hashtable DeleteShare()
         {
-            Hashtable arrOut = new Hashtable();
-            arrOut = m_objUserCntrl.ShareDel();
-            return arrOut;
+            return m_objUserCntrl.ShareDel();
         }
 		
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -65,12 +61,8 @@ namespace PrinoVex.ExportImportMigration
 				// way leaves the parent's previous selection untouched.
 				if (PrinoVex.ImportMigration.ObjectHolder.isDoneClickOfSearchUNCcntrlForm)
 				{
-					ArrayList arrFiles = new ArrayList();
-					arrFiles = m_objUserCntrl.SelectedFiles();
-					m_objParentForm.m_FilesSelected = arrFiles;
-					Hashtable otable = new Hashtable();
-					otable = m_objUserCntrl.ShareDel();
-					m_objParentForm.m_hsShareDel = otable;
+					m_objParentForm.m_FilesSelected = m_objUserCntrl.SelectedFiles();
+					m_objParentForm.m_hsShareDel = m_objUserCntrl.ShareDel();
 				}
 			}
             catch (Exception)

@@ -223,7 +223,7 @@ namespace PrinoVex.ExportImportMigration
             this.btnCancel.TabIndex = 9;
             this.btnCancel.Text = "Cancel";
             this.btnCancel.UseVisualStyleBackColor = true;
-            this.btnCancel.Click += new System.EventHandler(this.button1_Click);
+            this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // SearchUNCcntrl
             // 
@@ -247,7 +247,7 @@ namespace PrinoVex.ExportImportMigration
 
         #region TextBoxActions
         /// <summary>
-        /// this function loads all the shred path in data grid
+        /// this function loads all the shared paths in the data grid
         /// </summary>
         /// <param name="hostLookUpHash"></param>
         public void ListFiles( ref Hashtable hostLookUpHash)
@@ -298,13 +298,13 @@ namespace PrinoVex.ExportImportMigration
                                 // example "C:\Mail" gives the share "C$". It does not use each
                                 // file's own drive.
                                 string[] strDrive = m_path.Split('\\');
-                                string strRemoteDiskName = strDrive[0].ToString();
+                                string strRemoteDiskName = strDrive[0];
                                 strRemoteDiskName = strRemoteDiskName.Replace(':', '$');
 
 
                                 bool isaccess = _objNetShare.IsShareOnline(strHostPath, strRemoteDiskName);
 
-                                string modifiedpath = modifiedPAth(str_hostnames, _Fullpath);
+                                string modifiedpath = modifiedPath(str_hostnames, _Fullpath);
 
 
 
@@ -342,7 +342,7 @@ namespace PrinoVex.ExportImportMigration
                         {
                             // The stored entry has the form "HOST,3,5": the host name first, then
                             // the denied row indexes.
-                            m_fileStatus = str_hostnames.ToString() + "," + m_fileStatus.TrimEnd(',');
+                            m_fileStatus = str_hostnames + "," + m_fileStatus.TrimEnd(',');
                             m_arrStatus.Add(m_fileStatus);
                         }
                     }
@@ -370,7 +370,7 @@ namespace PrinoVex.ExportImportMigration
 
         }
 
-        private string modifiedPAth(string p_Hostname, string p_LocalPath)
+        private string modifiedPath(string p_Hostname, string p_LocalPath)
         {
             string str=null;
             try
@@ -381,7 +381,7 @@ namespace PrinoVex.ExportImportMigration
             }
             catch (Exception ex)
             {
-                ExceptionLogger.LogError("SearchNotifier", "ListFiles", ex);
+                ExceptionLogger.LogError("SearchUNCcntrl", "modifiedPath", ex);
             }
 
             return str;
@@ -431,7 +431,7 @@ namespace PrinoVex.ExportImportMigration
                 // A trailing backslash is enforced so the later Replace matches the whole folder
                 // prefix.
                 localPath = localPath.TrimEnd('\\') + "\\";
-                string shdlname = null;
+                string strShareName = null;
 
                 Impersonator imp = new Impersonator(m_username, m_domainname, m_password);
 
@@ -440,7 +440,7 @@ namespace PrinoVex.ExportImportMigration
                     string _strstatus = m_arrStatus[i].ToString();
                     string[] _str = _strstatus.Split(',');
                     Guid guid = Guid.NewGuid();
-                    shdlname = guid.ToString() + "_FendeVo";
+                    strShareName = guid.ToString() + "_FendeVo";
 
                     for (int j = 0; j < _str.Length; j++)
                     {
@@ -448,7 +448,7 @@ namespace PrinoVex.ExportImportMigration
                         {
                             if (j == 0)
                             {
-                                hostName = _str[j].ToString();
+                                hostName = _str[j];
                             }
                             else
                             {
@@ -463,22 +463,21 @@ namespace PrinoVex.ExportImportMigration
                                     {
                                         // One share per host, made for its first denied row.
                                         if (!m_hstblSharedel.Contains(strhost))
-                                            netApi32.CreateShare(hostName, localPath, shdlname, "Share for accessing pst files", false, true);
+                                            netApi32.CreateShare(hostName, localPath, strShareName, "Share for accessing pst files", false, true);
 
                                         string _str_newpath = dataGridView1.Rows[k].Cells[2].Value.ToString();
 
                                         // The searched folder, "C$\Mail\" in the row's path, is reached
                                         // through the hidden share "<name>$".
-                                        _str_newpath = _str_newpath.Replace(localPath.Replace(":", "$"), shdlname + @"$\");
+                                        _str_newpath = _str_newpath.Replace(localPath.Replace(":", "$"), strShareName + @"$\");
                                         // The path already starts with "\\", so it stays a UNC path.
-                                        string _str1 = _str_newpath;
-                                        dataGridView1.Rows[k].Cells[2].Value = _str1;
+                                        dataGridView1.Rows[k].Cells[2].Value = _str_newpath;
                                         dataGridView1.Rows[k].Cells[3].Value = PrinoVex.ImportMigration.Properties.Resources.access;
-                                        m_ArrFilePath.Add(_str1);
+                                        m_ArrFilePath.Add(_str_newpath);
                                         // Records one share per host, which the caller can use for
                                         // later deletion.
                                         if (!m_hstblSharedel.Contains(strhost))
-                                            m_hstblSharedel.Add(strhost, shdlname + @"$\");
+                                            m_hstblSharedel.Add(strhost, strShareName + @"$\");
                                        
 
                                     }
@@ -499,7 +498,7 @@ namespace PrinoVex.ExportImportMigration
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             m_objSearch.Close();
         }
