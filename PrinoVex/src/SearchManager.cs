@@ -276,16 +276,15 @@ namespace PrinoVex
                     return;
                 
                 strDriveList = GetDrive(p_path);
-                string strWMIDrive = strDriveList[0].ToString() + ":";
-                string strFilePath = strDriveList[1].ToString();
+                string strWMIDrive = strDriveList[0] + ":";
+                string strFilePath = strDriveList[1];
 
                 //Ensure a single '\' at the end of the path
-                string tempstrFilePath = strFilePath;
                 // Trimming before appending keeps exactly one trailing backslash whether or not
                 // the user typed one: "\Logs" and "\Logs\" both become "\Logs\". WMI stores
                 // CIM_DataFile.Path with leading and trailing separators, so the Path clause only
                 // matches in that form.
-                strFilePath = tempstrFilePath.TrimEnd('\\') + "\\";
+                strFilePath = strFilePath.TrimEnd('\\') + "\\";
                 //Replace '\' with '\\'
                 strFilePath = strFilePath.Replace("\\", "\\\\");
 

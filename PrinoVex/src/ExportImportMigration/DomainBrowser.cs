@@ -33,15 +33,12 @@ namespace PrinoVex.ExportImportMigration
                 {
                     string strSplit = null;
                     string[] strAry = null;
-                    strSplit = resEnt.GetDirectoryEntry().Name.ToString();
+                    strSplit = resEnt.GetDirectoryEntry().Name;
                     // The entry name has the form "CN=PC1", so index 1 holds the bare computer
                     // name. A name without '=' throws, and the catch below ends the whole search.
                     strAry = strSplit.Split('=');
-                    // ToUpper returns a new string that is discarded here, so names keep their
-                    // original case.
-                    strAry[1].ToUpper();
 
-                    temp = temp + strAry[1].ToString() + ",";
+                    temp = temp + strAry[1] + ",";
                 }
             }
 
@@ -68,11 +65,10 @@ namespace PrinoVex.ExportImportMigration
                 {
                     string strSplit = null;
                     string[] strAry = null;
-                    strSplit = resEnt.GetDirectoryEntry().Name.ToString();
+                    strSplit = resEnt.GetDirectoryEntry().Name;
                     strAry = strSplit.Split('=');
-                    strAry[1].ToUpper();
 
-                    _listHost.Add(strAry[1].ToString());
+                    _listHost.Add(strAry[1]);
                 }
 
             }
@@ -101,9 +97,8 @@ namespace PrinoVex.ExportImportMigration
         {
             try
             {
-                string hostname = System.Net.Dns.GetHostName().ToString();
                 System.Net.IPHostEntry list = System.Net.Dns.GetHostByName(System.Net.Dns.GetHostName());
-                string name = list.HostName.ToString();
+                string name = list.HostName;
                 string[] strPCFullName = name.Split('.');
                 m_CurrentDomName = null;
                 // Every label after the host label is appended, so "pc1.corp.local" gives
@@ -112,7 +107,7 @@ namespace PrinoVex.ExportImportMigration
                 {
                     if (n != 0)
                     {
-                        m_CurrentDomName = m_CurrentDomName + strPCFullName[n].ToString() + ".";
+                        m_CurrentDomName = m_CurrentDomName + strPCFullName[n] + ".";
                     }
                 }
                 // A single-label host name leaves m_CurrentDomName null, and TrimEnd then throws
