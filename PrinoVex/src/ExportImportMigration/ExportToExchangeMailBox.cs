@@ -81,7 +81,7 @@ namespace PrinoVex.ExportImportMigration
         }
         #endregion
 
-        #region Logger Obect
+        #region Logger Object
         public static ILog m_objLogFile = LogManager.GetLogger("ExportToExchangeMailBox class");
         #endregion
 
@@ -266,7 +266,7 @@ namespace PrinoVex.ExportImportMigration
             }
             catch (Exception Exc)
             {
-                m_objLogFile.Error(DateTime.Now.ToString() + @"PSTMerge    ->  createNewMergePst    ->  " + Exc.StackTrace + System.Environment.NewLine + Exc.Message);
+                m_objLogFile.Error(DateTime.Now.ToString() + @"ExportToExchangeMailBox    ->  CreateNewDuplicatePst    ->  " + Exc.StackTrace + System.Environment.NewLine + Exc.Message);
             }
         }
 
@@ -310,7 +310,7 @@ namespace PrinoVex.ExportImportMigration
                 }
                 catch (Exception e)
                 {
-                    m_objLogFile.Error("ExportToExchangeMailBox Class importPstFile()[RemovePstFromOutlook] : " + e.Message);
+                    m_objLogFile.Error("ExportToExchangeMailBox Class releaseResources()[RemovePstFromOutlook] : " + e.Message);
                 }
                 if (m_objRdoSession.LoggedOn)
                     m_objRdoSession.Logoff();
@@ -344,7 +344,7 @@ namespace PrinoVex.ExportImportMigration
         ******************************************************************/
         private bool searchUser(string p_strMailboxName)
         {
-            bool m_bUserExist = false;
+            bool bUserExist = false;
             try
             {
                 //Using new Domain Objects
@@ -363,7 +363,7 @@ namespace PrinoVex.ExportImportMigration
                     if (objDirEntry.Properties["mail"].Value != null)
                     {
                         if (objDirEntry.Properties["mailNickname"].Value.ToString() == p_strMailboxName)
-                            m_bUserExist = true;
+                            bUserExist = true;
                     }
                     Application.DoEvents();
                 }
@@ -374,7 +374,7 @@ namespace PrinoVex.ExportImportMigration
                 m_objLogFile.Error("ExportToExchangeMailBox class searchUser() : " + ex.Message);
                 m_objLogFile.Error("Stack Trace ::" + ex.StackTrace);
             }
-            return m_bUserExist;
+            return bUserExist;
         }
         /****************************************************************
         * Function Name	  :	searchCurrUser
@@ -384,17 +384,16 @@ namespace PrinoVex.ExportImportMigration
         ******************************************************************/
         private bool searchCurrUser(string p_strMailboxName)
         {
-            bool m_bUserExist = false;
-            string m_strDomain = m_strDomainName.Replace(".com", "");
+            bool bUserExist = false;
+            string strDomain = m_strDomainName.Replace(".com", "");
             try
             {
-                arrDomainLst = new ArrayList();
                 arrDomainLst = GetDomainList(m_strServerName);
                 foreach (string Domain in arrDomainLst)
                 {
-                    if (Domain == m_strDomain)
+                    if (Domain == strDomain)
                     {
-                        DirectoryEntry objAD = new DirectoryEntry("LDAP://" + Domain + "/CN=Users,DC=" + m_strDomain + ",DC=com");
+                        DirectoryEntry objAD = new DirectoryEntry("LDAP://" + Domain + "/CN=Users,DC=" + strDomain + ",DC=com");
                         foreach (DirectoryEntry dChild in objAD.Children)
                         {
                             Application.DoEvents();
@@ -402,7 +401,7 @@ namespace PrinoVex.ExportImportMigration
                             {
                                 if (dChild.Properties["mailnickname"].Value.ToString() == p_strMailboxName)
                                 {
-                                    m_bUserExist = true;
+                                    bUserExist = true;
                                 }
                             }
                         }
@@ -415,7 +414,7 @@ namespace PrinoVex.ExportImportMigration
                 m_objLogFile.Error("ExportToExchangeMailBox class searchCurrUser() : " + ex.Message);
                 m_objLogFile.Error("Stack Trace ::" + ex.StackTrace);
             }
-            return m_bUserExist;
+            return bUserExist;
         }
         /****************************************************************
         * Function Name	  :	GetDomainList
@@ -425,7 +424,7 @@ namespace PrinoVex.ExportImportMigration
         ******************************************************************/
         private ArrayList GetDomainList(string p_strServerName)
         {
-            ArrayList m_DomainLst = new ArrayList();
+            ArrayList arrDomains = new ArrayList();
             try
             {
                 DirectoryEntry rootDSE = new DirectoryEntry("LDAP://" + p_strServerName);
@@ -438,7 +437,7 @@ namespace PrinoVex.ExportImportMigration
                     ResultPropertyCollection resultPropColl = results.Properties;
                     foreach (Object domainName in resultPropColl["name"])
                     {
-                        m_DomainLst.Add(domainName.ToString());
+                        arrDomains.Add(domainName.ToString());
                     }
                 }
             }
@@ -447,7 +446,7 @@ namespace PrinoVex.ExportImportMigration
                 m_objLogFile.Error("ExportToExchangeMailBox class GetDomainList() : " + ex.Message);
                 m_objLogFile.Error("Stack Trace ::" + ex.StackTrace);
             }
-            return m_DomainLst;
+            return arrDomains;
         }
 
         /****************************************************************
@@ -459,24 +458,24 @@ namespace PrinoVex.ExportImportMigration
         ******************************************************************/
         private string createMailBoxUser(string p_strMailBoxName)
         {
-            string m_strMailBoxName = null;
-            string m_strMailBoxCN = null;
+            string strMailBoxName = null;
+            string strMailBoxCN = null;
             try
             {
-                m_strMailBoxName = p_strMailBoxName;
-                m_strMailBoxCN = p_strMailBoxName;
-                string m_strDCString = null;
-                string m_strDomainDN = null;
-                createDCString(m_strDomainName, out m_strDCString, out m_strDomainDN);
+                strMailBoxName = p_strMailBoxName;
+                strMailBoxCN = p_strMailBoxName;
+                string strDCString = null;
+                string strDomainDN = null;
+                createDCString(m_strDomainName, out strDCString, out strDomainDN);
 
-                DirectoryEntry objUsersEntry = new DirectoryEntry("LDAP://" + m_strDomainName + "/CN=Users," + m_strDCString);
+                DirectoryEntry objUsersEntry = new DirectoryEntry("LDAP://" + m_strDomainName + "/CN=Users," + strDCString);
 
-                DirectoryEntry MailBoxUser = objUsersEntry.Children.Add("cn=" + m_strMailBoxCN, "user");
-                MailBoxUser.Properties["sAMAccountName"].Add(m_strMailBoxName);
+                DirectoryEntry MailBoxUser = objUsersEntry.Children.Add("cn=" + strMailBoxCN, "user");
+                MailBoxUser.Properties["sAMAccountName"].Add(strMailBoxName);
                 MailBoxUser.Properties["homeMTA"].Value = m_strHomeMTAPath;
                 MailBoxUser.Properties["homeMDB"].Value = m_strHomeMDBPath;
-                MailBoxUser.Properties["mailNickname"].Value = m_strMailBoxName;
-                MailBoxUser.Properties["userPrincipalName"].Value = m_strMailBoxName + "@" + m_strDomainName;
+                MailBoxUser.Properties["mailNickname"].Value = strMailBoxName;
+                MailBoxUser.Properties["userPrincipalName"].Value = strMailBoxName + "@" + m_strDomainName;
 
 
 
@@ -492,7 +491,7 @@ namespace PrinoVex.ExportImportMigration
                 m_objLogFile.Error("ExportToExchangeMailBox class createMailBoxUser() : " + ex.Message);
                 m_objLogFile.Error("Stack Trace ::" + ex.StackTrace);
             }
-            return m_strMailBoxName;
+            return strMailBoxName;
         }
 
         #endregion
@@ -511,26 +510,22 @@ namespace PrinoVex.ExportImportMigration
 
         internal void logOnToExchMailBox(string p_strMailBoxUsrName)
         {
-            string m_strLegacyExchDN = null;
+            string strLegacyExchDN = null;
             string exchServerName = null;
             string smtpAddress = getUserSMTPAddress(p_strMailBoxUsrName);
 
             try
             {
-                m_strLegacyExchDN = getLegacyExchangeDN(p_strMailBoxUsrName, out exchServerName);
+                strLegacyExchDN = getLegacyExchangeDN(p_strMailBoxUsrName, out exchServerName);
                 if (!string.IsNullOrEmpty(smtpAddress))
                 {
                     m_objExchSession = new Redemption.RDOSessionClass();
                     try
                     {
                         m_objExchSession.LogonExchangeMailbox(p_strMailBoxUsrName, exchServerName);
-                        if (m_objExchSession.LoggedOn)
-                        {
-                            bool locToDayLightSaving = m_objExchSession.LoggedOn;
-                        }
                         try
                         {
-                            string exchSr = m_objExchSession.ExchangeMailboxServerName;
+                            string strMailboxServerName = m_objExchSession.ExchangeMailboxServerName;
                         }
                         catch (Exception)
                         {
@@ -545,19 +540,18 @@ namespace PrinoVex.ExportImportMigration
                         m_objExchSession = new Redemption.RDOSessionClass();
                         m_objExchSession.ExchangeConnectionProperties.UseROH = true;
                         m_objExchSession.LogonHostedExchangeMailbox(smtpAddress, p_strMailBoxUsrName, "");
-                        bool locToDayLightSaving = m_objExchSession.LoggedOn;
 
 
                     }
 
                     try
                     {
-                        string getExchMailServer = m_objExchSession.ExchangeMailboxServerName;
+                        string strMailboxServerName = m_objExchSession.ExchangeMailboxServerName;
                     }
-                    catch (Exception timeZone)
+                    catch (Exception ex)
                     {
-                        m_objLogFile.Error("ExportToExchangeMailBox class logOnToExchMailBox(): " + timeZone.Message);
-                        m_objLogFile.Error("ExportToExchangeMailBox class logOnToExchMailBox(): " + timeZone.StackTrace);
+                        m_objLogFile.Error("ExportToExchangeMailBox class logOnToExchMailBox(): " + ex.Message);
+                        m_objLogFile.Error("ExportToExchangeMailBox class logOnToExchMailBox(): " + ex.StackTrace);
                         return;
                     }
 
@@ -589,7 +583,7 @@ namespace PrinoVex.ExportImportMigration
                 m_objLogFile.Error("ExportToExchangeMailBox class logOnToExchMailBox() : " + ex.Message);
                 m_objLogFile.Error("Stack Trace ::" + ex.StackTrace);
                 m_objLogFile.Error("Run GetSharedMailbox method -> ");
-                useSharedMailboxMethod(p_strMailBoxUsrName, m_strLegacyExchDN);
+                useSharedMailboxMethod(p_strMailBoxUsrName, strLegacyExchDN);
             }
 
         }
@@ -620,12 +614,12 @@ namespace PrinoVex.ExportImportMigration
         /****************************************************************
        * Function Name	  :	getUserSMTPAddress
        * Description     : Method to get the SMTP Address of User
-       * Arguments       : string p_SamAcNm
+       * Arguments       : string p_strSamAccountName
        * Date            :	27-Nov-2012
        ******************************************************************/
-        private string getUserSMTPAddress(string p_SamAcuntName)
+        private string getUserSMTPAddress(string p_strSamAccountName)
         {
-            string m_strSMTPAddress = null;
+            string strSMTPAddress = null;
             string DC = null;
             try
             {
@@ -638,10 +632,10 @@ namespace PrinoVex.ExportImportMigration
                         objDirEntry = new DirectoryEntry("LDAP://" + DC);
                         if (objDirEntry != null)
                         {
-                            DirectorySearcher objSearcher = new DirectorySearcher(objDirEntry, "(&(objectClass=USER)(sAMAccountName=" + escapeLdapFilterValue(p_SamAcuntName) + "))", null, SearchScope.Subtree);
+                            DirectorySearcher objSearcher = new DirectorySearcher(objDirEntry, "(&(objectClass=USER)(sAMAccountName=" + escapeLdapFilterValue(p_strSamAccountName) + "))", null, SearchScope.Subtree);
                             SearchResult result = objSearcher.FindOne();
                             DirectoryEntry objDirectoryEntry = result.GetDirectoryEntry();
-                            m_strSMTPAddress = objDirectoryEntry.Properties["mail"].Value.ToString();
+                            strSMTPAddress = objDirectoryEntry.Properties["mail"].Value.ToString();
                         }
                     }
                 }
@@ -651,7 +645,7 @@ namespace PrinoVex.ExportImportMigration
                 m_objLogFile.Error(ex.StackTrace);
             }
 
-            return m_strSMTPAddress;
+            return strSMTPAddress;
 
         }
         /****************************************************************
@@ -663,8 +657,8 @@ namespace PrinoVex.ExportImportMigration
        ******************************************************************/
         private string getLegacyExchangeDN(string p_strMailBoxUsrName, out string exchServerName)
         {
-            string m_strLegacyExchDN = null;
-            string m_strExchSvrName = null;
+            string strLegacyExchDN = null;
+            string strExchSvrName = null;
             try
             {
                 using (DirectoryEntry objDirEntry = new DirectoryEntry("LDAP://rootDSE"))
@@ -689,20 +683,20 @@ namespace PrinoVex.ExportImportMigration
                         {
                             string user = valUser.Properties["sAMAccountName"].Value.ToString();
                             m_objLogFile.Debug("searced User is " + user);
-                            m_strLegacyExchDN = valUser.Properties["legacyExchangeDN"].Value.ToString();
-                            m_objLogFile.Debug("legacyExchangeDN " + m_strLegacyExchDN);
+                            strLegacyExchDN = valUser.Properties["legacyExchangeDN"].Value.ToString();
+                            m_objLogFile.Debug("legacyExchangeDN " + strLegacyExchDN);
 
                             try
                             {
                                 if (valUser.Properties["msexchhomeservername"].Value != null)
                                 {
-                                    m_strExchSvrName = valUser.Properties["msexchhomeservername"].Value.ToString();
+                                    strExchSvrName = valUser.Properties["msexchhomeservername"].Value.ToString();
                                 }
-                                if (!string.IsNullOrEmpty(m_strExchSvrName) && m_strExchSvrName.ToUpper().LastIndexOf("CN=") > 0)
+                                if (!string.IsNullOrEmpty(strExchSvrName) && strExchSvrName.ToUpper().LastIndexOf("CN=") > 0)
                                 {
-                                    m_strExchSvrName = m_strExchSvrName.Substring(m_strExchSvrName.ToUpper().LastIndexOf("CN="));
-                                    m_strExchSvrName = m_strExchSvrName.ToUpper().Replace("CN=", "");
-                                    exchServerName = m_strExchSvrName;
+                                    strExchSvrName = strExchSvrName.Substring(strExchSvrName.ToUpper().LastIndexOf("CN="));
+                                    strExchSvrName = strExchSvrName.ToUpper().Replace("CN=", "");
+                                    exchServerName = strExchSvrName;
                                 }
                             }
                             catch (Exception)
@@ -710,10 +704,10 @@ namespace PrinoVex.ExportImportMigration
                                 exchServerName = string.Empty; // not found
                             }
 
-                            exchServerName = m_strExchSvrName;
+                            exchServerName = strExchSvrName;
 
-                            if (!string.IsNullOrEmpty(m_strLegacyExchDN))
-                                return m_strLegacyExchDN;
+                            if (!string.IsNullOrEmpty(strLegacyExchDN))
+                                return strLegacyExchDN;
                         }
                         else
                         {
@@ -731,8 +725,8 @@ namespace PrinoVex.ExportImportMigration
                 m_objLogFile.Error("ExportToExchangeMailBox class getLegacyExchangeDN() : " + ex.Message);
                 m_objLogFile.Error("Stack Trace ::" + ex.StackTrace);
             }
-            exchServerName = m_strExchSvrName;
-            return m_strLegacyExchDN;
+            exchServerName = strExchSvrName;
+            return strLegacyExchDN;
         }
 
         /****************************************************************
@@ -776,14 +770,14 @@ namespace PrinoVex.ExportImportMigration
        ******************************************************************/
         private bool searchUserDomainQuery(string p_strUserFolderName, string p_strMailboxName, out string legacyExchangeDN)
         {
-            bool m_bUserExist = false;
-            string m_strDomainDN = null;
-            string m_strDCString = null;
+            bool bUserExist = false;
+            string strDomainDN = null;
+            string strDCString = null;
             legacyExchangeDN = null;
             try
             {
-                createDCString(m_strDomainName, out m_strDCString, out m_strDomainDN);
-                DirectoryEntry objAD = new DirectoryEntry("LDAP://" + m_strDomainName + "/" + p_strUserFolderName + "," + m_strDCString, m_strExchUserName, m_strExchPassword, AuthenticationTypes.Secure);
+                createDCString(m_strDomainName, out strDCString, out strDomainDN);
+                DirectoryEntry objAD = new DirectoryEntry("LDAP://" + m_strDomainName + "/" + p_strUserFolderName + "," + strDCString, m_strExchUserName, m_strExchPassword, AuthenticationTypes.Secure);
                 #region "For Each Children"
                 foreach (DirectoryEntry dChild in objAD.Children)
                 {
@@ -794,7 +788,7 @@ namespace PrinoVex.ExportImportMigration
                         {
                             if (dChild.Properties["mailnickname"].Value.ToString().ToUpper() == p_strMailboxName.ToUpper())
                             {
-                                m_bUserExist = true;
+                                bUserExist = true;
                                 legacyExchangeDN = dChild.Properties["legacyExchangeDN"].Value.ToString();
                             }
                         }
@@ -803,7 +797,7 @@ namespace PrinoVex.ExportImportMigration
                     {
                         m_objLogFile.Error("ExportToExchangeMailBox class -> searchUserDomainQuery() forloop : " + ex.Message);
                     }
-                    if (m_bUserExist)
+                    if (bUserExist)
                     {
                         break;
                     }
@@ -817,7 +811,7 @@ namespace PrinoVex.ExportImportMigration
                 m_objLogFile.Error("Stack Trace :: " + ex.StackTrace);
                 m_objLogFile.Error("Unable to find the user in AD named : " + p_strMailboxName);
             }
-            return m_bUserExist;
+            return bUserExist;
         }
         /****************************************************************
        * Function Name	  :	createDCString
@@ -835,7 +829,7 @@ namespace PrinoVex.ExportImportMigration
             {
                 string[] splitValues = FullDomainName.Split('.');
                 //remove top domain and keep only parent domains
-                p_strDomainDN = FullDomainName.Replace("." + splitValues[splitValues.Length - 1].ToString(), "");
+                p_strDomainDN = FullDomainName.Replace("." + splitValues[splitValues.Length - 1], "");
                 //create DC= components from domain name
                 foreach (string dValue in splitValues)
                 {
@@ -935,7 +929,7 @@ namespace PrinoVex.ExportImportMigration
                 }
                 catch (Exception ex)
                 {
-                    m_objLogFile.Error("ExportToPst Class calculateParentIDofFolder() parentID calculation: " + ex.Message);
+                    m_objLogFile.Error("ExportToExchangeMailBox class calculateParentIDofFolder() parentID calculation: " + ex.Message);
                     m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
                 }
                 #endregion
@@ -949,7 +943,7 @@ namespace PrinoVex.ExportImportMigration
             }
             catch (Exception ex)
             {
-                m_objLogFile.Error("ExportToPst Class calculateParentIDofFolder(): " + ex.Message);
+                m_objLogFile.Error("ExportToExchangeMailBox class calculateParentIDofFolder(): " + ex.Message);
                 m_objLogFile.Error("Stack Strace ::" + ex.StackTrace);
             }
         }
@@ -957,10 +951,10 @@ namespace PrinoVex.ExportImportMigration
         {
             try
             {
-                string m_strFolderName = p_strFolderName;
-                if (m_strFolderName == "Trash")
+                string strFolderName = p_strFolderName;
+                if (strFolderName == "Trash")
                 {
-                    m_strFolderName = "Deleted Items";
+                    strFolderName = "Deleted Items";
                 }
 
                 m_objDestExchFolder = null;
@@ -969,24 +963,24 @@ namespace PrinoVex.ExportImportMigration
                 {
                     if (p_iParentId == 0)
                     {
-                        m_objDestExchFolder = createFolders(m_objExchMailBox.IPMRootFolder, m_strFolderName, folderType);
+                        m_objDestExchFolder = createFolders(m_objExchMailBox.IPMRootFolder, strFolderName, folderType);
                         if (m_objDestExchFolder == null)
                         {
-                            m_strFolderName = m_strFolderName.Replace(@"%5C", "\\");
-                            m_strFolderName = m_strFolderName.Replace(@"%2F", @"/");
+                            strFolderName = strFolderName.Replace(@"%5C", "\\");
+                            strFolderName = strFolderName.Replace(@"%2F", @"/");
 
-                            m_strFolderName = m_strFolderName.Replace(@"%25", "%");
+                            strFolderName = strFolderName.Replace(@"%25", "%");
 
                             try
                             {
 
-                                m_objDestExchFolder = m_objExchMailBox.IPMRootFolder.Folders.Add(m_strFolderName, folderType);
+                                m_objDestExchFolder = m_objExchMailBox.IPMRootFolder.Folders.Add(strFolderName, folderType);
 
                             }
                             catch (Exception)
                             {
 
-                                m_objDestExchFolder = m_objExchMailBox.IPMRootFolder.Folders.Add(m_strFolderName, folderType);
+                                m_objDestExchFolder = m_objExchMailBox.IPMRootFolder.Folders.Add(strFolderName, folderType);
                             }
                         }
 
@@ -1006,7 +1000,7 @@ namespace PrinoVex.ExportImportMigration
             }
             catch (Exception ex)
             {
-                m_objLogFile.Error("NsfToPstConversion class -> createMailTypeFolders() :  On " + ex.StackTrace + ex.Message);
+                m_objLogFile.Error("ExportToExchangeMailBox class -> createMailTypeFolders() :  On " + ex.StackTrace + ex.Message);
             }
         }
         /****************************************************************
@@ -1107,7 +1101,7 @@ namespace PrinoVex.ExportImportMigration
                     }
                     catch (Exception Ex)
                     {
-                        m_objLogFile.Error("ExportToExchangeMailBox class openPstFile() : FolderCopy" + Ex.Message);
+                        m_objLogFile.Error("ExportToExchangeMailBox class exportItems() : FolderCopy" + Ex.Message);
                         m_objLogFile.Error("Stack Trace : " + Ex.StackTrace);
                     }
                 }
@@ -1135,7 +1129,7 @@ namespace PrinoVex.ExportImportMigration
                                 }
                                 catch (Exception ex)
                                 {
-                                    m_objLogFile.Error("ExportToExchangeMailBox class openPstFile() : " + ex.Message);
+                                    m_objLogFile.Error("ExportToExchangeMailBox class exportItems() : " + ex.Message);
                                     m_objLogFile.Error("Stack Trace : " + ex.StackTrace);
                                 }
                             }
@@ -1158,7 +1152,7 @@ namespace PrinoVex.ExportImportMigration
                                 }
                                 catch (Exception ex)
                                 {
-                                    m_objLogFile.Error("ExportToExchangeMailBox class openPstFile() : " + ex.Message);
+                                    m_objLogFile.Error("ExportToExchangeMailBox class exportItems() : " + ex.Message);
                                     m_objLogFile.Error("Stack Trace : " + ex.StackTrace);
                                 }
                             }
@@ -1181,7 +1175,7 @@ namespace PrinoVex.ExportImportMigration
                                 }
                                 catch (Exception ex)
                                 {
-                                    m_objLogFile.Error("ExportToExchangeMailBox class openPstFile() : " + ex.Message);
+                                    m_objLogFile.Error("ExportToExchangeMailBox class exportItems() : " + ex.Message);
                                     m_objLogFile.Error("Stack Trace : " + ex.StackTrace);
                                 }
                             }
@@ -1204,7 +1198,7 @@ namespace PrinoVex.ExportImportMigration
                                 }
                                 catch (Exception ex)
                                 {
-                                    m_objLogFile.Error("ExportToExchangeMailBox class openPstFile() : " + ex.Message);
+                                    m_objLogFile.Error("ExportToExchangeMailBox class exportItems() : " + ex.Message);
                                     m_objLogFile.Error("Stack Trace : " + ex.StackTrace);
                                 }
                             }
@@ -1227,7 +1221,7 @@ namespace PrinoVex.ExportImportMigration
                                 }
                                 catch (Exception ex)
                                 {
-                                    m_objLogFile.Error("ExportToExchangeMailBox class openPstFile() : " + ex.Message);
+                                    m_objLogFile.Error("ExportToExchangeMailBox class exportItems() : " + ex.Message);
                                     m_objLogFile.Error("Stack Trace : " + ex.StackTrace);
                                 }
                             }
@@ -1276,7 +1270,7 @@ namespace PrinoVex.ExportImportMigration
                                 }
                                 catch (Exception ex)
                                 {
-                                    m_objLogFile.Error("ExportToExchangeMailBox class openPstFile() : " + ex.Message);
+                                    m_objLogFile.Error("ExportToExchangeMailBox class exportItems() : " + ex.Message);
                                     m_objLogFile.Error("Stack Trace : " + ex.StackTrace);
                                 }
                             }
@@ -1308,39 +1302,39 @@ namespace PrinoVex.ExportImportMigration
             }
             catch (Exception Exc)
             {
-                m_objLogFile.Error(@"ExportToPst    ->  exportItems():  " + Exc.StackTrace + System.Environment.NewLine + Exc.Message);
+                m_objLogFile.Error(@"ExportToExchangeMailBox    ->  exportItems():  " + Exc.StackTrace + System.Environment.NewLine + Exc.Message);
             }
         }
         private int returnFolderType(RDOFolder objFolder)
         {
-            int m_iFolderType = 0; // Defalut Folder type in mailbox
+            int iFolderType = 0; // Defalut Folder type in mailbox
 
             try
             {
                 switch (objFolder.DefaultItemType)
                 {
                     case (int)RdoDefaultItemType.olItemMail:
-                        m_iFolderType = (int)RdoMailFolderType.rdoMail;
+                        iFolderType = (int)RdoMailFolderType.rdoMail;
                         break;
 
                     case (int)RdoDefaultItemType.olItemCalendar:
-                        m_iFolderType = (int)RdoMailFolderType.rdoCalendar;
+                        iFolderType = (int)RdoMailFolderType.rdoCalendar;
                         break;
 
                     case (int)RdoDefaultItemType.olItemContact:
-                        m_iFolderType = (int)RdoMailFolderType.rdoContact;
+                        iFolderType = (int)RdoMailFolderType.rdoContact;
                         break;
 
                     case (int)RdoDefaultItemType.olItemTask:
-                        m_iFolderType = (int)RdoMailFolderType.rdoTask;
+                        iFolderType = (int)RdoMailFolderType.rdoTask;
                         break;
 
                     case (int)RdoDefaultItemType.olItemJournal:
-                        m_iFolderType = (int)RdoMailFolderType.rdoJournal;
+                        iFolderType = (int)RdoMailFolderType.rdoJournal;
                         break;
 
                     case (int)RdoDefaultItemType.olItemNote:
-                        m_iFolderType = (int)RdoMailFolderType.rdoNote;
+                        iFolderType = (int)RdoMailFolderType.rdoNote;
                         break;
                 }
 
@@ -1350,7 +1344,7 @@ namespace PrinoVex.ExportImportMigration
                 return 0;
             }
 
-            return m_iFolderType;
+            return iFolderType;
         }
 
         #region  "Bool Method to move Files"
@@ -1382,7 +1376,7 @@ namespace PrinoVex.ExportImportMigration
             }
             catch (Exception Ex)
             {
-                m_objLogFile.Error(@"ExportToPst    ->  copyMail    ->  " + Ex.StackTrace + System.Environment.NewLine + Ex.Message);
+                m_objLogFile.Error(@"ExportToExchangeMailBox    ->  copyMail    ->  " + Ex.StackTrace + System.Environment.NewLine + Ex.Message);
             }
         }
         /****************************************************************
@@ -1578,20 +1572,20 @@ namespace PrinoVex.ExportImportMigration
                     DirectoryEntry objDirEntry = objResult.GetDirectoryEntry();
                     if (objDirEntry.Properties["mail"].Value != null)
                     {
-                        string m_strMailBoxName = null;
-                        string m_strMDBPath = null;
+                        string strMailBoxName = null;
+                        string strMDBPath = null;
                         objDirEntry.Properties["cn"].Value.ToString();
 
-                        m_strMailBoxName = objDirEntry.Properties["mailNickname"].Value.ToString();
-                        m_strMDBPath = objDirEntry.Properties["homeMDB"].Value.ToString();
-                        if (m_strMDBPath.Contains(m_strMailStoreName))
+                        strMailBoxName = objDirEntry.Properties["mailNickname"].Value.ToString();
+                        strMDBPath = objDirEntry.Properties["homeMDB"].Value.ToString();
+                        if (strMDBPath.Contains(m_strMailStoreName))
                         {
-                            m_strHomeMDBPath = m_strMDBPath;
+                            m_strHomeMDBPath = strMDBPath;
                             m_strHomeMTAPath = objDirEntry.Properties["homeMTA"].Value.ToString();
                             m_strExchHomeServerName = objDirEntry.Properties["msExchHomeServerName"].Value.ToString();
                         }
 
-                        if (m_strMailBoxName == m_strNsfName)
+                        if (strMailBoxName == m_strNsfName)
                         {
                             m_bUserExist = true;
 
@@ -1672,7 +1666,7 @@ namespace PrinoVex.ExportImportMigration
                 {
                     if (row.Cells[0].Value.ToString() == p_strMailboxName)
                     {
-                        row.Cells[1].Value = p_strStatus.ToString();
+                        row.Cells[1].Value = p_strStatus;
                     }
                 }
             }
@@ -1696,7 +1690,7 @@ namespace PrinoVex.ExportImportMigration
                 {
                     if (row.Cells[0].Value.ToString() == p_strMailboxName)
                     {
-                        row.Cells[2].Value = p_strStatus.ToString();
+                        row.Cells[2].Value = p_strStatus;
                     }
                 }
             }
@@ -1720,7 +1714,7 @@ namespace PrinoVex.ExportImportMigration
                 {
                     if (row.Cells[0].Value.ToString() == p_strMailboxName)
                     {
-                        row.Cells[3].Value = p_strStatus.ToString();
+                        row.Cells[3].Value = p_strStatus;
                     }
                 }
             }
@@ -1744,7 +1738,7 @@ namespace PrinoVex.ExportImportMigration
                 {
                     if (row.Cells[0].Value.ToString() == p_strMailboxName)
                     {
-                        row.Cells[4].Value = p_strStatus.ToString();
+                        row.Cells[4].Value = p_strStatus;
                     }
                 }
             }
@@ -1768,7 +1762,7 @@ namespace PrinoVex.ExportImportMigration
                 {
                     if (row.Cells[0].Value.ToString() == p_strMailboxName)
                     {
-                        row.Cells[5].Value = p_strStatus.ToString();
+                        row.Cells[5].Value = p_strStatus;
                     }
                 }
             }
@@ -1792,7 +1786,7 @@ namespace PrinoVex.ExportImportMigration
                 {
                     if (row.Cells[0].Value.ToString() == p_strMailboxName)
                     {
-                        row.Cells[6].Value = p_strStatus.ToString();
+                        row.Cells[6].Value = p_strStatus;
                     }
                 }
             }
@@ -1840,12 +1834,12 @@ namespace PrinoVex.ExportImportMigration
         #region " Methods for Magic Isolator"
         private RDOFolder createFolders(RDOFolder p_objRootFolder, string p_strFolderPath, int p_iFolderType)
         {
-            RDOFolder RDOfolder = null;
+            RDOFolder objFolder = null;
             string[] arrFolders = null;
             string folderpath = @"\\";
             try
             {
-                RDOfolder = p_objRootFolder;
+                objFolder = p_objRootFolder;
 
                 arrFolders = p_strFolderPath.Split('\\');
 
@@ -1870,30 +1864,30 @@ namespace PrinoVex.ExportImportMigration
                             folderName = folderName.Replace(@"%2F", @"/");
                             folderName = folderName.Replace(@"%25", "%");
 
-                            m_objCurrFolder = RDOfolder.Folders.Add(folderName, p_iFolderType);
+                            m_objCurrFolder = objFolder.Folders.Add(folderName, p_iFolderType);
                         }
                         catch (Exception ex)
                         {
                             getFolderInstance(p_objRootFolder, folderName, folderpath);
-                            m_objLogFile.Error("NsfToPstConversion class -> createFolders() : ADD Folder: " + ex.Message);
+                            m_objLogFile.Error("ExportToExchangeMailBox class -> createFolders() : ADD Folder: " + ex.Message);
                             m_objLogFile.Error("Stack Strace :: " + ex.StackTrace);
                         }
 
 
                     }
-                    RDOfolder = m_objCurrFolder;
+                    objFolder = m_objCurrFolder;
                 }
             }
             catch (Exception ex)
             {
-                m_objLogFile.Error("NsfToPstConversion class -> createFolders() : " + ex.Message);
+                m_objLogFile.Error("ExportToExchangeMailBox class -> createFolders() : " + ex.Message);
                 m_objLogFile.Error("Stack Strace :: " + ex.StackTrace);
             }
-            return RDOfolder;
+            return objFolder;
         }
 
         /****************************************************************
-        * Function Name	  :	getFolderInstance(RDOFolder p_objFolder from NSfToPstConversion class)
+        * Function Name	  :	getFolderInstance(RDOFolder p_objFolder, string f_strFolderToSearch, string f_strFolderPath)
         * Description     : 
         * Date            :	20-May-2011
         ******************************************************************/
@@ -1930,60 +1924,60 @@ namespace PrinoVex.ExportImportMigration
 
         private string ANSIDateFormat(int p_iYear, int p_iMonth, int p_iDay, int p_iHr, int p_iMin, int p_iSec, bool OnlyDate)
         {
-            int m_iDay = 0;
-            int m_iMonth = 0;
-            int m_iHours = 0;
-            int m_iMins = 0;
-            int m_iSec = 0;
-            string m_strSec = "";
-            string m_strDay = "";
-            string m_strMonth = "";
-            string m_strYear = "";
-            string m_strHours = "";
-            string m_strMins = "";
-            string m_strDate = "";
+            int iDay = 0;
+            int iMonth = 0;
+            int iHours = 0;
+            int iMins = 0;
+            int iSec = 0;
+            string strSec = "";
+            string strDay = "";
+            string strMonth = "";
+            string strYear = "";
+            string strHours = "";
+            string strMins = "";
+            string strDate = "";
             try
             {
-                m_iMonth = p_iMonth;
-                m_iDay = p_iDay;
-                m_iHours = p_iHr;
-                m_iMins = p_iMin;
-                m_iSec = p_iSec;
+                iMonth = p_iMonth;
+                iDay = p_iDay;
+                iHours = p_iHr;
+                iMins = p_iMin;
+                iSec = p_iSec;
 
-                m_strYear = p_iYear.ToString();
-                if (m_iMonth < 10)
-                    m_strMonth = "0" + m_iMonth.ToString();
+                strYear = p_iYear.ToString();
+                if (iMonth < 10)
+                    strMonth = "0" + iMonth.ToString();
                 else
-                    m_strMonth = m_iMonth.ToString();
+                    strMonth = iMonth.ToString();
 
-                if (m_iDay < 10)
-                    m_strDay = "0" + m_iDay.ToString();
+                if (iDay < 10)
+                    strDay = "0" + iDay.ToString();
                 else
-                    m_strDay = m_iDay.ToString();
+                    strDay = iDay.ToString();
 
-                if (m_iHours < 10)
-                    m_strHours = "0" + m_iHours.ToString();
+                if (iHours < 10)
+                    strHours = "0" + iHours.ToString();
                 else
-                    m_strHours = m_iHours.ToString();
+                    strHours = iHours.ToString();
 
-                if ((m_iMins) < 10)
-                    m_strMins = "0" + m_iMins.ToString();
+                if ((iMins) < 10)
+                    strMins = "0" + iMins.ToString();
                 else
-                    m_strMins = m_iMins.ToString();
+                    strMins = iMins.ToString();
 
-                if ((m_iSec) < 10)
-                    m_strSec = "0" + m_iSec.ToString();
+                if ((iSec) < 10)
+                    strSec = "0" + iSec.ToString();
                 else
-                    m_strSec = m_iSec.ToString();
+                    strSec = iSec.ToString();
 
-                StringBuilder p_strTemp = new StringBuilder(100);
+                StringBuilder objDateBuilder = new StringBuilder(100);
 
                 if (OnlyDate)
-                    p_strTemp.AppendFormat("{0}-{1}-{2}", m_strYear, m_strMonth, m_strDay);
+                    objDateBuilder.AppendFormat("{0}-{1}-{2}", strYear, strMonth, strDay);
                 else
-                    p_strTemp.AppendFormat("{0}-{1}-{2} {3}:{4}:{5}", m_strYear, m_strMonth, m_strDay, m_strHours, m_strMins, m_strSec);
+                    objDateBuilder.AppendFormat("{0}-{1}-{2} {3}:{4}:{5}", strYear, strMonth, strDay, strHours, strMins, strSec);
 
-                m_strDate = p_strTemp.ToString();
+                strDate = objDateBuilder.ToString();
             }
             catch (Exception ex)
             {
@@ -1991,7 +1985,7 @@ namespace PrinoVex.ExportImportMigration
                 m_objLogFile.Error("Stack Trace :: " + ex.StackTrace);
             }
 
-            return m_strDate;
+            return strDate;
         }
 
         /*-------------------------------------------------------------------------------------
@@ -2002,74 +1996,74 @@ namespace PrinoVex.ExportImportMigration
          --------------------------------------------------------------------------------------*/
         private string createDateTime(int p_iDay, int p_iMonth, int p_iSec, int p_iMin, int p_iHr, int p_iYear)
         {
-            int m_iDay = 0;
-            int m_iMonth = 0;
-            int m_iHour = 0;
-            int m_iMin = 0;
-            int m_iSec = 0;
-            int m_iYear = 0;
+            int iDay = 0;
+            int iMonth = 0;
+            int iHour = 0;
+            int iMin = 0;
+            int iSec = 0;
+            int iYear = 0;
 
-            string m_strSec = "";
-            string m_strDay = "";
-            string m_strMonth = "";
-            string m_strHour = "";
-            string m_strMin = "";
-            string m_strYear = "";
-            string m_strSTime = "";
+            string strSec = "";
+            string strDay = "";
+            string strMonth = "";
+            string strHour = "";
+            string strMin = "";
+            string strYear = "";
+            string strSTime = "";
             try
             {
-                m_iDay = p_iDay;
-                m_iMonth = p_iMonth;
-                m_iSec = p_iSec;
-                m_iMin = p_iMin;
-                m_iHour = p_iHr;
-                m_strYear = p_iYear.ToString();
+                iDay = p_iDay;
+                iMonth = p_iMonth;
+                iSec = p_iSec;
+                iMin = p_iMin;
+                iHour = p_iHr;
+                strYear = p_iYear.ToString();
 
-                if (m_iSec > 0)
+                if (iSec > 0)
                 {
-                    m_iMin = p_iMin;
-                    if ((m_iSec) < 10)
-                        m_strSec = "0" + m_iSec.ToString();
+                    iMin = p_iMin;
+                    if ((iSec) < 10)
+                        strSec = "0" + iSec.ToString();
                     else
-                        m_strSec = m_iSec.ToString();
+                        strSec = iSec.ToString();
                 }
                 else
                 {
-                    m_iMin = p_iMin;
-                    if (m_iMin > 0)
-                        m_iMin -= 1;
-                    m_strSec = "0" + m_iSec.ToString();
+                    iMin = p_iMin;
+                    if (iMin > 0)
+                        iMin -= 1;
+                    strSec = "0" + iSec.ToString();
                 }
 
-                if ((m_iMin) < 10)
-                    m_strMin = "0" + m_iMin.ToString();
+                if ((iMin) < 10)
+                    strMin = "0" + iMin.ToString();
                 else
-                    m_strMin = m_iMin.ToString();
+                    strMin = iMin.ToString();
 
-                if (m_iHour < 10)
-                    m_strHour = "0" + m_iHour.ToString();
+                if (iHour < 10)
+                    strHour = "0" + iHour.ToString();
                 else
-                    m_strHour = m_iHour.ToString();
+                    strHour = iHour.ToString();
 
-                if (m_iDay < 10)
-                    m_strDay = "0" + m_iDay.ToString();
+                if (iDay < 10)
+                    strDay = "0" + iDay.ToString();
                 else
-                    m_strDay = m_iDay.ToString();
+                    strDay = iDay.ToString();
 
-                if (m_iMonth < 10)
-                    m_strMonth = "0" + m_iMonth.ToString();
+                if (iMonth < 10)
+                    strMonth = "0" + iMonth.ToString();
                 else
-                    m_strMonth = m_iMonth.ToString();
+                    strMonth = iMonth.ToString();
 
-                StringBuilder p_strTemp = new StringBuilder(100);
-                p_strTemp.AppendFormat("{0}-{1}-{2} {3}:{4}:{5}", m_strYear, m_strMonth, m_strDay, m_strHour, m_strMin, m_strSec);
-                m_strSTime = p_strTemp.ToString();
+                StringBuilder objDateBuilder = new StringBuilder(100);
+                objDateBuilder.AppendFormat("{0}-{1}-{2} {3}:{4}:{5}", strYear, strMonth, strDay, strHour, strMin, strSec);
+                strSTime = objDateBuilder.ToString();
             }
             catch (Exception x)
             {
-                m_objLogFile.Error(DateTime.Now.ToString() + @"PSTMerge    ->  createStartDateTime    ->  " + x.StackTrace + System.Environment.NewLine + x.Message);
+                m_objLogFile.Error(DateTime.Now.ToString() + @"ExportToExchangeMailBox    ->  createDateTime    ->  " + x.StackTrace + System.Environment.NewLine + x.Message);
             }
-            return m_strSTime;
+            return strSTime;
 
         }
 
@@ -2115,7 +2109,7 @@ namespace PrinoVex.ExportImportMigration
             }
             catch (Exception Ex)
             {
-                m_objLogFile.Error("ExportToExchangeMailBox class  AddPSTStoreToOutlook() : " + Ex.Message);
+                m_objLogFile.Error("ExportToExchangeMailBox class  AddPSTStoreToOutlookMails() : " + Ex.Message);
                 m_objLogFile.Error("Stack Trace : " + Ex.StackTrace);
             }
         }
@@ -2201,8 +2195,8 @@ namespace PrinoVex.ExportImportMigration
                                         m_objStatusReport.Invoke(new UpdateStatusBar(updateStatusBar), new object[] { "Checking for duplicates ..." });
                                         for (int indmaildest = 1; indmaildest <= m_objDestExchFolder.Items.Count; indmaildest++)
                                         {
-                                            RDOMail objDesttmItem = m_objDestExchFolder.Items[indmaildest];
-                                            ExchangeMailItem(objDesttmItem);
+                                            RDOMail objDestItem = m_objDestExchFolder.Items[indmaildest];
+                                            ExchangeMailItem(objDestItem);
 
                                         }
                                         m_objStatusReport.Invoke(new UpdateStatusBar(updateStatusBar), new object[] { "Importing MS Outlook PST file(s) ...." });
@@ -2502,8 +2496,8 @@ namespace PrinoVex.ExportImportMigration
                                         {
                                             try
                                             {
-                                                RDOMail objDesttmItem = m_objDestExchFolder.Items[indmaildest];
-                                                ExchangeContactItem((RDOContactItem)objDesttmItem);
+                                                RDOMail objDestItem = m_objDestExchFolder.Items[indmaildest];
+                                                ExchangeContactItem((RDOContactItem)objDestItem);
                                             }
                                             catch (Exception Exe)
                                             {
@@ -2766,8 +2760,8 @@ namespace PrinoVex.ExportImportMigration
                                     m_objStatusReport.Invoke(new UpdateStatusBar(updateStatusBar), new object[] { "Checking for duplicates ..." });
                                     for (int indmaildest = 1; indmaildest <= m_objDestExchFolder.Items.Count; indmaildest++)
                                     {
-                                        RDOMail objDesttmItem = m_objDestExchFolder.Items[indmaildest];
-                                        ExchangeJournalItem((RDOJournalItem)objDesttmItem);
+                                        RDOMail objDestItem = m_objDestExchFolder.Items[indmaildest];
+                                        ExchangeJournalItem((RDOJournalItem)objDestItem);
 
                                     }
 
@@ -3012,8 +3006,8 @@ namespace PrinoVex.ExportImportMigration
                                         m_objStatusReport.Invoke(new UpdateStatusBar(updateStatusBar), new object[] { "Checking for duplicates ..." });
                                         for (int indmaildest = 1; indmaildest <= m_objDestExchFolder.Items.Count; indmaildest++)
                                         {
-                                            RDOMail objDesttmItem = m_objDestExchFolder.Items[indmaildest];
-                                            ExchangeCalenderItem((RDOAppointmentItem)objDesttmItem);
+                                            RDOMail objDestItem = m_objDestExchFolder.Items[indmaildest];
+                                            ExchangeCalenderItem((RDOAppointmentItem)objDestItem);
 
                                         }
                                         m_objStatusReport.Invoke(new UpdateStatusBar(updateStatusBar), new object[] { "Importing MS Outlook PST file(s) ...." });
@@ -3265,8 +3259,8 @@ namespace PrinoVex.ExportImportMigration
                                         m_objStatusReport.Invoke(new UpdateStatusBar(updateStatusBar), new object[] { "Checking for duplicates ..." });
                                         for (int indmaildest = 1; indmaildest <= m_objDestExchFolder.Items.Count; indmaildest++)
                                         {
-                                            RDOMail objDesttmItem = m_objDestExchFolder.Items[indmaildest];
-                                            ExchangeTasksItem((RDOTaskItem)objDesttmItem);
+                                            RDOMail objDestItem = m_objDestExchFolder.Items[indmaildest];
+                                            ExchangeTasksItem((RDOTaskItem)objDestItem);
 
                                         }
                                         m_objStatusReport.Invoke(new UpdateStatusBar(updateStatusBar), new object[] { "Importing MS Outlook PST file(s) ...." });
