@@ -116,7 +116,7 @@ namespace PrinoVex.Tests
                 using (AlertWatcher watcher = new AlertWatcher())
                 {
                     // With Remove Duplicates checked, each refused Import closes its duplicate report again.
-                    Ui.Field<CheckBox>(screen, "chk_RmvDuplcate").Checked = true;
+                    Ui.Field<CheckBox>(screen, "chk_RmvDuplicate").Checked = true;
                     Ui.Click(screen, "btn_Import_Click");
                     Ui.Call(screen, "addPstFileInDataGridView", Archive);
                     Ui.Click(screen, "btn_Import_Click");

@@ -28,7 +28,7 @@ namespace PrinoVex.Tests
                     Ui.Call(screen, "addPstFileInDataGridView", pstFiles[i]);
                     Ui.EnterMailbox(screen, i, mailbox);
                 }
-                Ui.Field<CheckBox>(screen, "chk_RmvDuplcate").Checked = removeDuplicates;
+                Ui.Field<CheckBox>(screen, "chk_RmvDuplicate").Checked = removeDuplicates;
                 Ui.Click(screen, "btn_Import_Click");
                 Assert.True(mainForm.IsDisposed);
             }

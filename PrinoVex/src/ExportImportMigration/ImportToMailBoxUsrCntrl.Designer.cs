@@ -50,7 +50,7 @@ namespace PrinoVex.ExportImportMigration
             this.btn_Cancel = new System.Windows.Forms.Button();
             this.btn_Import = new System.Windows.Forms.Button();
             this.btn_prev = new System.Windows.Forms.Button();
-            this.chk_RmvDuplcate = new System.Windows.Forms.CheckBox();
+            this.chk_RmvDuplicate = new System.Windows.Forms.CheckBox();
             this.label1 = new System.Windows.Forms.Label();
             this.btnSearch = new System.Windows.Forms.Button();
             this.topPanel = new System.Windows.Forms.Panel();
@@ -241,18 +241,18 @@ namespace PrinoVex.ExportImportMigration
             this.btn_prev.UseVisualStyleBackColor = false;
             this.btn_prev.Visible = false;
             // 
-            // chk_RmvDuplcate
+            // chk_RmvDuplicate
             // 
-            this.chk_RmvDuplcate.AutoSize = true;
-            this.chk_RmvDuplcate.Font = new System.Drawing.Font("Verdana", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.chk_RmvDuplcate.ForeColor = System.Drawing.Color.MidnightBlue;
-            this.chk_RmvDuplcate.Location = new System.Drawing.Point(5, 405);
-            this.chk_RmvDuplcate.Name = "chk_RmvDuplcate";
-            this.chk_RmvDuplcate.Size = new System.Drawing.Size(174, 17);
-            this.chk_RmvDuplcate.TabIndex = 16;
-            this.chk_RmvDuplcate.Text = "Remove Duplicates      ";
-            this.chk_RmvDuplcate.UseVisualStyleBackColor = true;
-            this.chk_RmvDuplcate.Visible = false;
+            this.chk_RmvDuplicate.AutoSize = true;
+            this.chk_RmvDuplicate.Font = new System.Drawing.Font("Verdana", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chk_RmvDuplicate.ForeColor = System.Drawing.Color.MidnightBlue;
+            this.chk_RmvDuplicate.Location = new System.Drawing.Point(5, 405);
+            this.chk_RmvDuplicate.Name = "chk_RmvDuplicate";
+            this.chk_RmvDuplicate.Size = new System.Drawing.Size(174, 17);
+            this.chk_RmvDuplicate.TabIndex = 16;
+            this.chk_RmvDuplicate.Text = "Remove Duplicates      ";
+            this.chk_RmvDuplicate.UseVisualStyleBackColor = true;
+            this.chk_RmvDuplicate.Visible = false;
             // 
             // label1
             // 
@@ -320,7 +320,7 @@ namespace PrinoVex.ExportImportMigration
             this.Controls.Add(this.topPanel);
             this.Controls.Add(this.btnSearch);
             this.Controls.Add(this.label1);
-            this.Controls.Add(this.chk_RmvDuplcate);
+            this.Controls.Add(this.chk_RmvDuplicate);
             this.Controls.Add(this.btn_prev);
             this.Controls.Add(this.pnlImportToExchSteps);
             this.Controls.Add(this.btnCreateUser);
@@ -361,7 +361,7 @@ namespace PrinoVex.ExportImportMigration
         private System.Windows.Forms.DataGridViewTextBoxColumn colPSTPath;
         private System.Windows.Forms.DataGridViewTextBoxColumn colMailBoxName;
         private System.Windows.Forms.Button btn_prev;
-        private System.Windows.Forms.CheckBox chk_RmvDuplcate;
+        private System.Windows.Forms.CheckBox chk_RmvDuplicate;
         public System.Windows.Forms.Button btn_Import;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Button btnSearch;

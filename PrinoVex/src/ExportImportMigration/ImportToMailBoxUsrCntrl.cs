@@ -601,7 +601,7 @@ namespace PrinoVex.ExportImportMigration
                 ThreadData objThreadData = (ThreadData)p_objThreadData;
                 //for every mail box logon to an exchange mailbox belonging to that mailBox
                 exportMailBox = new ExportToExchangeMailBox(m_objStatusReport);
-                exportMailBox.BlRemvDuplicate = chk_RmvDuplcate.Checked;
+                exportMailBox.BlRemvDuplicate = chk_RmvDuplicate.Checked;
                 exportMailBox.logOnSession();
                 exportMailBox.logOnToExchMailBox(objThreadData.strMailboxName);
                 foreach (string strPstPath in objThreadData.arrPstPaths)
@@ -1212,7 +1212,7 @@ namespace PrinoVex.ExportImportMigration
                 btn_prev.Enabled = false;
                 m_objMainForm.homeToolStripButton.Enabled = false;
                 m_objMainForm.toolStrpMigrationBtn.Enabled = false;
-                if (chk_RmvDuplcate.Checked == true)
+                if (chk_RmvDuplicate.Checked == true)
                 {
                     // The report opens in append mode in the startup folder, so every run adds
                     // another header line to an existing file.
@@ -1376,7 +1376,7 @@ namespace PrinoVex.ExportImportMigration
             {
                 if (e.Data.GetDataPresent(DataFormats.FileDrop))
                 {
-                    string[] pstFilenames = ((string[])e.Data.GetData(DataFormats.FileDrop));
+                    string[] pstFilenames = (string[])e.Data.GetData(DataFormats.FileDrop);
                     // Only the first dropped file is considered; the rest of a multi-file drop is
                     // ignored. The .pst test is a case-sensitive substring match.
                     if (pstFilenames[0].Contains(".pst") == true)
