@@ -1236,9 +1236,9 @@ namespace PrinoVex.ExportImportMigration
                                 {
                                     MailItem = null;
                                     if (objFolder.Items[mailItem].MessageClass != null)
-                                        MailItem = ((RDOItems)(m_objDestExchFolder.Items)).Add((objFolder.Items[mailItem]).MessageClass);
+                                        MailItem = m_objDestExchFolder.Items.Add(objFolder.Items[mailItem].MessageClass);
                                     else
-                                        MailItem = ((RDOItems)(m_objDestExchFolder.Items)).Add("IPM.Note");
+                                        MailItem = m_objDestExchFolder.Items.Add("IPM.Note");
 
                                     if (MailItem != null)
                                     {
@@ -1354,11 +1354,11 @@ namespace PrinoVex.ExportImportMigration
          * Description     : 
          * Date            :	5-Sept-2011
          ******************************************************************/
-        private void copyMail(RDOMail rdoMail, RDOFolder f_objDestFolder)
+        private void copyMail(RDOMail rdoMail, RDOFolder p_objDestFolder)
         {
             try
             {
-                RDOFolder2 objDestFolder = (RDOFolder2)f_objDestFolder;
+                RDOFolder2 objDestFolder = (RDOFolder2)p_objDestFolder;
                 if (rdoMail.MessageClass != @"IPM.Note" && rdoMail.MessageClass != @"IPM.Appointment" && rdoMail.MessageClass != @"IPM.Task" && rdoMail.MessageClass != @"IPM.TaskRequest.Accept" && rdoMail.MessageClass != @"IPM.TaskRequest.Decline" && rdoMail.MessageClass != @"IPM.TaskRequest" && rdoMail.MessageClass != @"IPM.TaskRequest.Update" && rdoMail.MessageClass != @"IPM.Contact")
                 {
                     string FileName = Application.StartupPath + "\\import.msg";
@@ -1423,13 +1423,13 @@ namespace PrinoVex.ExportImportMigration
             RDOFolder objFolder = null;
             try
             {
-                foreach (RDOFolder2 s_objFolder in objParentFolder.Folders)
+                foreach (RDOFolder2 objSubFolder in objParentFolder.Folders)
                 {
-                    string str = s_objFolder.FolderPath;
+                    string str = objSubFolder.FolderPath;
                     str = str.Replace(m_objExchMailBox.Name, "");
-                    if ((s_objFolder.Name.Equals(objParentFolder.Name, StringComparison.OrdinalIgnoreCase)) && (str.Equals(p_strSourceFolderPath, StringComparison.OrdinalIgnoreCase)))
+                    if ((objSubFolder.Name.Equals(objParentFolder.Name, StringComparison.OrdinalIgnoreCase)) && (str.Equals(p_strSourceFolderPath, StringComparison.OrdinalIgnoreCase)))
                     {
-                        objFolder = (RDOFolder)s_objFolder;
+                        objFolder = objSubFolder;
                         break;
                     }
                 }
@@ -1451,37 +1451,37 @@ namespace PrinoVex.ExportImportMigration
         {
             try
             {
-                foreach (RDOFolder s_objFolder in p_objParentFolder.Folders)
+                foreach (RDOFolder objSubFolder in p_objParentFolder.Folders)
                 {
-                    switch (s_objFolder.DefaultItemType)
+                    switch (objSubFolder.DefaultItemType)
                     {
 
                         case (int)RdoDefaultItemType.olItemContact:
-                            m_iContactCnt += s_objFolder.Items.Count;
+                            m_iContactCnt += objSubFolder.Items.Count;
                             break;
 
                         case (int)RdoDefaultItemType.olItemCalendar:
-                            m_iCalenderCnt += s_objFolder.Items.Count;
+                            m_iCalenderCnt += objSubFolder.Items.Count;
                             break;
 
                         case (int)RdoDefaultItemType.olItemJournal:
-                            m_iJournalCnt += s_objFolder.Items.Count;
+                            m_iJournalCnt += objSubFolder.Items.Count;
                             break;
 
                         case (int)RdoDefaultItemType.olItemTask:
-                            m_iTasksCnt += s_objFolder.Items.Count;
+                            m_iTasksCnt += objSubFolder.Items.Count;
                             break;
 
                         case (int)RdoDefaultItemType.olItemNote:
-                            m_iNotesCnt += s_objFolder.Items.Count;
+                            m_iNotesCnt += objSubFolder.Items.Count;
                             break;
                         case (int)RdoDefaultItemType.olItemMail:
-                            m_iMailCnt += s_objFolder.Items.Count;
+                            m_iMailCnt += objSubFolder.Items.Count;
                             break;
                     }
-                    if (s_objFolder.Folders.Count > 0)
+                    if (objSubFolder.Folders.Count > 0)
                     {
-                        getSubFolderItemCount(s_objFolder);
+                        getSubFolderItemCount(objSubFolder);
                     }
                 }
             }
@@ -1887,11 +1887,11 @@ namespace PrinoVex.ExportImportMigration
         }
 
         /****************************************************************
-        * Function Name	  :	getFolderInstance(RDOFolder p_objFolder, string f_strFolderToSearch, string f_strFolderPath)
+        * Function Name	  :	getFolderInstance(RDOFolder p_objFolder, string p_strFolderToSearch, string p_strFolderPath)
         * Description     : 
         * Date            :	20-May-2011
         ******************************************************************/
-        public void getFolderInstance(RDOFolder p_objFolder, string f_strFolderToSearch, string f_strFolderPath)
+        public void getFolderInstance(RDOFolder p_objFolder, string p_strFolderToSearch, string p_strFolderPath)
         {
             try
             {
@@ -1901,14 +1901,14 @@ namespace PrinoVex.ExportImportMigration
                     RDOFolder2 objCurrFolder = (RDOFolder2)p_objFolder.Folders[i];
                     string folderPath = objCurrFolder.FolderPath;
                     folderPath = folderPath.Replace(m_objExchMailBox.Name, "");
-                    if ((objCurrFolder.Name.Equals(f_strFolderToSearch, StringComparison.OrdinalIgnoreCase)) && (folderPath.Equals(f_strFolderPath, StringComparison.OrdinalIgnoreCase)))
+                    if ((objCurrFolder.Name.Equals(p_strFolderToSearch, StringComparison.OrdinalIgnoreCase)) && (folderPath.Equals(p_strFolderPath, StringComparison.OrdinalIgnoreCase)))
                     {
-                        m_objCurrFolder = (RDOFolder)objCurrFolder;
+                        m_objCurrFolder = objCurrFolder;
                         break;
                     }
                     if (objCurrFolder.Folders.Count > 0)
                     {
-                        getFolderInstance((RDOFolder)objCurrFolder, f_strFolderToSearch, f_strFolderPath);
+                        getFolderInstance(objCurrFolder, p_strFolderToSearch, p_strFolderPath);
                     }
 
                 }
@@ -2206,7 +2206,7 @@ namespace PrinoVex.ExportImportMigration
                                     {
                                         try
                                         {
-                                            objPSTMail = (RDOMail)(objFolder.Items[ind]);
+                                            objPSTMail = objFolder.Items[ind];
                                             PstMailItem(objPSTMail, p_strMailboxName);
                                         }
                                         catch (Exception Exe)
@@ -2449,7 +2449,7 @@ namespace PrinoVex.ExportImportMigration
                     if (objFolder != null)
                     {
                         Application.DoEvents();
-                        if ((objFolder).DefaultItemType == (int)RdoDefaultItemType.olItemContact)
+                        if (objFolder.DefaultItemType == (int)RdoDefaultItemType.olItemContact)
                         {
                             m_objDestExchFolder = null;
                             RDOFolder2 objExchFolder2 = null;
@@ -2510,7 +2510,7 @@ namespace PrinoVex.ExportImportMigration
                                     {
                                         try
                                         {
-                                            objPSTMail = (RDOMail)(objFolder.Items[ind]);
+                                            objPSTMail = objFolder.Items[ind];
                                             PstContactItem((RDOContactItem)objPSTMail, p_strMailboxName);
                                         }
                                         catch (Exception Exe)
@@ -2769,7 +2769,7 @@ namespace PrinoVex.ExportImportMigration
                                 }
                                 for (int ind = 1; ind <= objFolder.Items.Count; ind++)
                                 {
-                                    objPSTMail = (RDOMail)(objFolder.Items[ind]);
+                                    objPSTMail = objFolder.Items[ind];
                                     PstJournalItem((RDOJournalItem)objPSTMail, p_strMailboxName);
                                 }
                             }
@@ -2960,7 +2960,7 @@ namespace PrinoVex.ExportImportMigration
                     if (objFolder != null)
                     {
                         Application.DoEvents();
-                        if ((objFolder).DefaultItemType == (int)RdoDefaultItemType.olItemCalendar)
+                        if (objFolder.DefaultItemType == (int)RdoDefaultItemType.olItemCalendar)
                         {
                             m_objDestExchFolder = null;
 
@@ -3014,7 +3014,7 @@ namespace PrinoVex.ExportImportMigration
                                     }
                                     for (int ind = 1; ind <= objFolder.Items.Count; ind++)
                                     {
-                                        objPSTMail = (RDOMail)(objFolder.Items[ind]);
+                                        objPSTMail = objFolder.Items[ind];
                                         PstCalenderItem((RDOAppointmentItem)objPSTMail, p_strMailboxName);
                                     }
                                 }
@@ -3214,7 +3214,7 @@ namespace PrinoVex.ExportImportMigration
                     if (objFolder != null)
                     {
                         Application.DoEvents();
-                        if ((objFolder).DefaultItemType == (int)RdoDefaultItemType.olItemTask)
+                        if (objFolder.DefaultItemType == (int)RdoDefaultItemType.olItemTask)
                         {
                             m_objDestExchFolder = null;
 
@@ -3267,7 +3267,7 @@ namespace PrinoVex.ExportImportMigration
                                     }
                                     for (int ind = 1; ind <= objFolder.Items.Count; ind++)
                                     {
-                                        objPSTMail = (RDOMail)(objFolder.Items[ind]);
+                                        objPSTMail = objFolder.Items[ind];
                                         PstTasksItem((RDOTaskItem)objPSTMail, p_strMailboxName);
                                     }
                                 }
